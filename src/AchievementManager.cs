@@ -1,36 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The order of these members is the index into achievementIds, achievementUnlockCheatsValue and
-/// the switch in checkAchivement, so inserting or reordering a member shifts all three. The 24
-/// members map to indices 0 to 23.
+/// The order of the Achivement members (Achivement.cs) is the index into achievementIds,
+/// achievementUnlockCheatsValue and the switch in checkAchivement, so inserting or reordering a
+/// member shifts all three. The 24 members map to indices 0 to 23.
 /// </summary>
-public enum Achivement{
-	survive1,   //0 
-	survive2,	//1
-	survive5,	//2
-	survive10,	//3
-	survive15,	//4
-	score20,
-	score50,
-	score100,
-	beatHS10,
-	die50,
-	die250,
-	die500,
-	deflect50,
-	deflect100,
-	deflect250,
-	jump100,	//15
-	jump500,
-	kill100,
-	kill1000,
-	deflectFB5,
-	slayD1,
-	slaySRD5,
-	cannon50,
-	surviveSR50
-}
 public class AchievementManager : MonoBehaviour {
 
 

@@ -347,7 +347,7 @@ public class FacebookManger : MonoBehaviour {
 					for(int i = 0;i<Global.maxLevel;i++)
 					{
 						Global.levelHighestScore[i] = 0;
-						Global.NUKEBOXST = 0;	
+						Global.SOLVALORST = 0;	
 						print("Global.levelHighestScore [i] : " +Global.levelHighestScore[i]);
 					}						
 					Global.SaveLevelHighScore ();

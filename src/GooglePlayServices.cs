@@ -75,7 +75,7 @@ public class GooglePlayServices : MonoBehaviour
 
 					if(!Global.ftueEventCalled[3] && !Global.ftueEventCalled[4])
 					{
-						FlurryClass.SendGenericEvent(EventName.Ftue_Funnel_Gplaylogin_Pitch_Login,Param1.UDID ,Param2.SessionCount.ToString(),Param3.LifeTimeSessionTime.ToString(),Param4.CurrentSessionTime.ToString());
+						FlurryClass.SendGenericEvent(EventName.Ftue_Funnel_Gplaylogin_Pitch_Login,Param1.UDID ,Param2.SessionCount.ToString(),Param3.LifeTimeSessionTime.ToString(),Param4.CurrentSessionTime.ToString(),Param5.EMPTY,Param6.EMPTY,Param7.EMPTY,Param8.EMPTY,Param9.EMPTY,Param10.EMPTY);
 						Global.ftueEventCalled[3] = true;
 						Global.SaveFlurryFirstTimeEvents();
 

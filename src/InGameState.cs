@@ -225,6 +225,11 @@ public class InGameState : MenuState
         }
     }
 
+    void OnApplicationFocus(bool focusStatus)
+    {
+        callOnApplicationFocus(focusStatus);
+    }
+
     public void callOnApplicationFocus(bool isFocused)
     {
         if (!isFocused)

@@ -438,7 +438,7 @@ public class InputHandler : MonoBehaviour
 
     public void OnClickPlayButton()
     {
-        AIHandler.instance.StartGamePlay();
+        AIHandler.instance.StartCoroutine(AIHandler.instance.StartGamePlay());
     }
 
     public bool play_Respawn_Anim;

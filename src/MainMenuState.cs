@@ -45,10 +45,10 @@ public class MainMenuState : MenuState {
 			Invoke ("FireFlurryNotificationEvent",5f);
 		}
 		
-		if(Global.NUKEBOXST <= 0) { 
+		if(Global.SOLVALORST <= 0) { 
 			highScore.SetActive(false);
 		}else {
-			HighScore.text = "" + Global.NUKEBOXST;
+			HighScore.text = "" + Global.SOLVALORST;
 		}
 	}
 	
@@ -165,7 +165,7 @@ public class MainMenuState : MenuState {
 	{
 		if (Global.isMenuButtonsClickable) {
 			SoundManager.instance.PlaySoundState (SoundState.UI_BTN);
-			Global.ShareText = "My high score in One Man Army is " + Global.NUKEBOXST + ". Can you beat it?";
+			Global.ShareText = "My high score in One Man Army is " + Global.SOLVALORST + ". Can you beat it?";
 			GetComponent<GeneralSharing>().OniOSMediaSharingClick();
 		}
 	}

@@ -1,0 +1,17 @@
+// Replacement of the Facebook SDK's copy of MiniJSON (Facebook.MiniJSON.Json): the same parser as
+// stubs/MiniJSON, which hands on to System.Text.Json.
+namespace Facebook.MiniJSON
+{
+	public static class Json
+	{
+		public static object Deserialize(string json)
+		{
+			return global::MiniJSON.Json.Deserialize(json);
+		}
+
+		public static string Serialize(object obj)
+		{
+			return global::MiniJSON.Json.Serialize(obj);
+		}
+	}
+}

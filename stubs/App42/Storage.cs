@@ -19,13 +19,14 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 			string path = Path.Combine(DocumentsRoot, dbName ?? "", collectionName ?? "", (docId ?? "") + ".json");
 			if (!File.Exists(path)) {
 				App42Log.Console("FindDocumentById " + dbName + "/" + collectionName + "/" + docId + ": not found");
-				callBack.OnException(new App42Exception("Document by Id '" + docId + "' does not exist.", 404, 2601));
+				UnityEngine.Engine.NextFrame(() => callBack.OnException(new App42Exception("Document by Id '" + docId + "' does not exist.", 404, 2601)));
 				return;
 			}
 			App42Log.Console("FindDocumentById " + dbName + "/" + collectionName + "/" + docId);
 			Storage storage = new Storage(dbName, collectionName);
 			storage.GetJsonDocList().Add(new Storage.JSONDocument(docId, File.ReadAllText(path)));
-			callBack.OnSuccess(storage);
+			// The back end answers on a later frame: the caller's code after the request runs first.
+			UnityEngine.Engine.NextFrame(() => callBack.OnSuccess(storage));
 		}
 	}
 

@@ -65,6 +65,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]> ();
 		static bool inFrame, inLoader, loadingScene;
 		static string pendingScene;
+		static List<Action> nextFrame = new List<Action> ();
 		static int placeholderDepth;
 
 		/// <summary>Set by Application.Quit, after OnApplicationQuit was sent and PlayerPrefs saved.</summary>
@@ -111,6 +112,7 @@ namespace UnityEngine
 			coroutines = new List<Coroutine> ();
 			pendingDestroy = new List<Object> ();
 			pendingAwake = new List<Component> ();
+			nextFrame = new List<Action> ();
 			inFrame = inLoader = loadingScene = false;
 			pendingScene = null;
 			quit = false;
@@ -129,6 +131,15 @@ namespace UnityEngine
 			inFrame = true;
 			Time.Advance (1.0 / fps);
 			Input.BeginFrame ();
+			List<Action> due = nextFrame;
+			nextFrame = new List<Action> ();
+			foreach (Action a in due) {
+				try {
+					a ();
+				} catch (Exception e) {
+					LogException (e, "service answer");
+				}
+			}
 			foreach (MonoBehaviour mb in behaviours.ToArray ()) {
 				if (mb.awoken && !mb.started && !mb.destroyed && mb.isActiveAndEnabled) {
 					mb.started = true;
@@ -157,6 +168,12 @@ namespace UnityEngine
 			double end = Time.unscaledClock + seconds - 1e-6;
 			while (Time.unscaledClock < end && !quit)
 				Step ();
+		}
+
+		/// <summary>Runs an answer from an outside service at the start of the next frame, as a real back end answers later.</summary>
+		public static void NextFrame (Action answer)
+		{
+			nextFrame.Add (answer);
 		}
 
 		/// <summary>The app loses focus: OnApplicationFocus(false), then OnApplicationPause(true).</summary>
@@ -514,7 +531,7 @@ namespace UnityEngine
 			if (t == typeof (string))
 				return "";
 			if (t.IsArray)
-				return Array.CreateInstance (t.GetElementType (), 0);
+				return t.GetArrayRank () > 1 ? null : Array.CreateInstance (t.GetElementType (), 0);
 			if (t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>))
 				return Activator.CreateInstance (t);
 			if (t == typeof (GameObject)) {

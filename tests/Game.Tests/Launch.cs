@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +23,7 @@ public static class Launch
 	{
 		dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataDir);
+		com.shephertz.app42.paas.sdk.csharp.game.ScoreBoardService.ClearAll();
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		Relaunch(online);
 	}
@@ -27,7 +31,10 @@ public static class Launch
 	public static void Relaunch(bool online = true)
 	{
 		Engine.Reset();
-		ResetStatics(typeof(Global).Assembly);
+		ResetStatics(typeof(Global).Assembly.GetTypes());
+		// The SDK stand-ins' process state (sign-in, billing, analytics) goes with the process; the
+		// engine resets its own, and the App42 boards are the back end's, kept until a fresh install.
+		ResetStatics(typeof(Engine).Assembly.GetTypes().Where(t => t.Namespace != null && !t.Namespace.StartsWith("UnityEngine") && !t.Namespace.StartsWith("com.shephertz")));
 		Social.Reset();
 		Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		Host.Start();
@@ -39,18 +46,42 @@ public static class Launch
 		return string.Join("\n", commands.Select(Host.Execute).Where(s => !string.IsNullOrEmpty(s)));
 	}
 
-	static void ResetStatics(Assembly assembly)
+	static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
+
+	/// <summary>
+	/// Puts every static field of the given types back to the value it had when the type was first
+	/// initialised in this process; arrays and collections are copied so runs don't share them.
+	/// </summary>
+	static void ResetStatics(IEnumerable<Type> types)
 	{
-		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+		foreach (Type type in types.Where(t => !t.IsGenericTypeDefinition))
 		{
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (!field.IsLiteral && !field.IsInitOnly)
+				if (field.IsLiteral || field.IsInitOnly)
 				{
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+					continue;
 				}
+				if (!initialStatics.TryGetValue(field, out object initial))
+				{
+					initialStatics[field] = initial = Copy(field.GetValue(null));
+				}
+				field.SetValue(null, Copy(initial));
 			}
-			type.TypeInitializer?.Invoke(null, null);
 		}
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array array)
+		{
+			return array.Clone();
+		}
+		if (value is ICollection && value.GetType().IsGenericType)
+		{
+			return Activator.CreateInstance(value.GetType(), value);
+		}
+		return value;
 	}
 }

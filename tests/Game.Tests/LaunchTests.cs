@@ -1,21 +1,76 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Prime31;
 using UnityEngine;
 using Xunit;
 
 public class LaunchTests
 {
+	/// <summary>Runs host commands and returns what the game logged meanwhile.</summary>
+	static string Logged(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Launch.Do(commands);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	[Fact]
 	public void OnlineLaunchLoadsTheServerConfigAndReachesTheMap()
 	{
 		Launch.Fresh();
-		string screen = Launch.Do("wait 12", "show");
+		string log = Logged("wait 12");
+		string screen = Launch.Do("show");
 
+		Assert.Equal(3, log.Split('\n').Count(l => l.Contains("FindDocumentById")));
 		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", screen);
+		Assert.Contains("MenuSystem.highScoreText[0]: \"0\"", screen);
+		Assert.Contains("MenuSystem.lockImageGameObject[1]", screen);
 		Assert.True(File.Exists(Path.Combine(Launch.dataDir, "ServerData.txt")));
 		Assert.True(File.Exists(Path.Combine(Launch.dataDir, "ServerDataForAd.txt")));
 		Assert.Equal("A", Global.bucketID);
 		Assert.Equal("YOUR_FLURRY_API_KEY_A", FlurryAnalytics.sessions.Single());
+		string hashed = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier))).ToLowerInvariant();
+		Assert.Equal(hashed, FlurryAnalytics.userIds.Single());
+	}
+
+	[Fact]
+	public void OfflineLaunchUsesTheBundledCopyAndThenTheCachedOne()
+	{
+		Launch.Fresh(online: false);
+		string screen = Launch.Do("wait 12", "show");
+		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", screen);
+		Assert.Equal("YOUR_FLURRY_API_KEY", FlurryAnalytics.sessions.Single());
+
+		// The cached copy is read back on the next launch: an edit to it is what the game sees.
+		string cached = Path.Combine(Launch.dataDir, "ServerData.txt");
+		File.WriteAllText(cached, File.ReadAllText(cached).Replace("\"YOUR_FLURRY_API_KEY\"", "\"CACHED_KEY\""));
+		Launch.Do("quit");
+		Launch.Relaunch(online: false);
+		Assert.StartsWith("scene: LandscapeScene", Launch.Do("wait 12", "show"));
+		Assert.Equal("CACHED_KEY", FlurryAnalytics.sessions.Single());
+	}
+
+	[Fact]
+	public void StoredConfigThatIsAlreadyLoadedMakesNoRequest()
+	{
+		Launch.Fresh();
+		Launch.Do("wait 12", "quit");
+		Launch.Relaunch();
+		string log = Logged("wait 12");
+
+		Assert.DoesNotContain("FindDocumentById", log);
+		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", Launch.Do("show"));
 	}
 }

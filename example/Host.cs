@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-	public const string Commands = "wait SECONDS | key KEYCODE | send OBJECT METHOD [ARG] | touch OBJECT OTHER | state OBJECT NAME | pause | resume | quit | show";
+	public const string Commands = "wait SECONDS | key KEYCODE | send OBJECT [COMPONENT.]METHOD [ARG] | touch OBJECT OTHER | state OBJECT NAME | pause | resume | quit | show";
 
 	/// <summary>Registers ParserScene and LandscapeScene (build indexes 0 and 1) and loads ParserScene.</summary>
 	public static void Start ()
@@ -47,9 +47,16 @@ public static class Host
 				GameObject go = Get (w [1]);
 				if (!go.activeInHierarchy)
 					throw new ArgumentException ("object " + go.name + " is inactive");
-				if (!go.GetComponents<Component> ().Any (c => HasMethod (c, m [0])))
+				// COMPONENT.METHOD calls that one component only, as a button wired to it does.
+				int dot = m [0].IndexOf ('.');
+				Component one = dot < 0 ? null : go.GetComponents<Component> ().FirstOrDefault (c => c.GetType ().Name == m [0].Substring (0, dot));
+				string method = m [0].Substring (dot + 1);
+				if (dot < 0 ? !go.GetComponents<Component> ().Any (c => HasMethod (c, method)) : one == null || !HasMethod (one, method))
 					throw new ArgumentException ("no method " + m [0] + " on " + go.name);
-				go.SendMessage (m [0], m.Length > 1 ? m [1] : null);
+				if (one != null)
+					CallOne (one, method, m.Length > 1 ? m [1] : null);
+				else
+					go.SendMessage (method, m.Length > 1 ? m [1] : null);
 				Engine.Step ();
 				return "";
 			}
@@ -132,6 +139,17 @@ public static class Host
 		if (go == null)
 			throw new ArgumentException ("no object named " + name);
 		return go;
+	}
+
+	static void CallOne (Component c, string name, string arg)
+	{
+		MethodInfo m = c.GetType ().GetMethod (name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		ParameterInfo[] ps = m.GetParameters ();
+		try {
+			m.Invoke (c, ps.Length == 0 ? null : new object[] { Convert.ChangeType (arg, ps [0].ParameterType, CultureInfo.InvariantCulture) });
+		} catch (TargetInvocationException e) {
+			Console.Error.WriteLine (e.InnerException.GetType ().Name + ": " + e.InnerException.Message + " (in " + c.GetType ().Name + "." + name + ")");
+		}
 	}
 
 	static bool HasMethod (Component c, string name)

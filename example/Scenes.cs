@@ -40,7 +40,6 @@ public static class Scenes
 		Add<GooglePlayServices> ("GooglePlayServices");		// keeps itself; a reload's copy destroys itself
 		Add<ZaprCall> ("ZaprCall");					// the Zapr plug-in calls back by this name
 		Add<InAppPurchase> ("InAppPurchase");
-		Add<IAPButton> ("IAPButton");
 		Add<GameDuration> ("GameDuration");
 		Add<FixedRatio> ("FixedRatio");
 		Add<BestScoreHandler> ("BestScoreHandler");
@@ -51,11 +50,11 @@ public static class Scenes
 		App42LeaderBoard board = Add<App42LeaderBoard> ("App42LeaderBoard");
 		board.FbGlobalGameName = new string[] { "SpearFear", "CannonKaboom", "DragonBurp" };	// per location
 		board.FbFriendsGameName = new string[] { "SpearFearFB", "CannonKaboomFB", "DragonBurpFB" };
-		board.nameText = new Text[10];			// maxUser rows; each row's texts sit under the row object
-		board.scoreText = new Text[10];
-		board.rankText = new Text[10];
-		board.userHighLight = new GameObject[10];
-		for (int i = 0; i < 10; i++) {
+		board.nameText = new Text[13];			// maxUser rows and the player's rows below them (slots 10..12); each row's texts sit under the row object
+		board.scoreText = new Text[13];
+		board.rankText = new Text[13];
+		board.userHighLight = new GameObject[13];
+		for (int i = 0; i < 13; i++) {
 			GameObject row = Go ("App42LeaderBoard.row[" + i + "]", null, false);
 			row.transform.localPosition = new Vector3 (0f, -100f * i, 0f);
 			board.nameText [i] = Add<Text> ("App42LeaderBoard.nameText[" + i + "]", row);
@@ -78,6 +77,7 @@ public static class Scenes
 
 		RateUs rate = Add<RateUs> ("RateUs");
 		rate.GoldStars = new GameObject[5];
+		rate.googlePlayURL = Global.GameURL;			// the store page 4 or 5 stars open
 
 		// ---- the menu state machine: every state on one object, states[0] the main menu it starts from ----
 		GameObject m = Go ("MenuSystem");
@@ -89,11 +89,18 @@ public static class Scenes
 		PauseMenuState pause = m.AddComponent<PauseMenuState> ();
 		DeathMenuState death = m.AddComponent<DeathMenuState> ();
 		MissionMenuState missions = m.AddComponent<MissionMenuState> ();
+		missions.enabled = false;			// unticked in the scene, as the other states disable themselves: OnEnter enables it
 		WatchVideoState watchVideo = m.AddComponent<WatchVideoState> ();
 		menu.states = new System.Collections.Generic.List<MenuState> {
 			mainMenu, map, inGame, pause, death, missions, watchVideo };
+		Add<IAPButton> ("IAPButton");		// after MenuSystem: its Start reads Global.isAdFree, which MenuSystem.Start loads
 
 		mainMenu.notify = notify;
+		death.googlePlaySignInButtons = new GameObject[3];	// level screen, settings, death menu
+		death.googlePlaySignOutButtons = new GameObject[3];
+		death.friendRankText = new Text[3];			// the three friends around the player on the game-over screen
+		death.friendNameText = new Text[3];
+		death.friendScoreText = new Text[3];
 		mainMenu.initPlugins = initPlugins;
 
 		// The location map: location 0 is always open, 1 and 2 have a lock, a help button and unlocked art.
@@ -147,6 +154,11 @@ public static class Scenes
 			rightFace = Add<SpriteRenderer> ("PlayerHead.rightFace") } };
 		missionHandler.playerHeadSprites = new PlayerHeadSprites {	// indexed by rank 0..6
 			crownSprite = new Sprite[7], leftFaceSprite = new Sprite[7], rightFaceSprite = new Sprite[7] };
+		for (int r = 0; r < 7; r++) {					// the face art of each rank, told apart by name
+			missionHandler.playerHeadSprites.crownSprite [r] = new Sprite { name = "crown" + r };
+			missionHandler.playerHeadSprites.leftFaceSprite [r] = new Sprite { name = "leftFace" + r };
+			missionHandler.playerHeadSprites.rightFaceSprite [r] = new Sprite { name = "rightFace" + r };
+		}
 		missionHandler.collectibleTexture = new Texture[18];
 		missionHandler.collectibleParticle = Add<ParticleSystem> ("MissionHandler.collectibleParticle");
 		missionHandler.collectibleParticle.gameObject.AddComponent<Renderer> ();

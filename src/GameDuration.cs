@@ -41,8 +41,8 @@ public class GameDuration : MonoBehaviour {
 		else
 		{
 
-			// Min and max are checked against the previous sample before lastFPS is replaced, so
-			// each sample is folded in one second late.
+			// The frame that closes the window is counted here as well, hence the +1.
+			lastFPS = fps+1;
 			if(lastFPS < Global.minFPS)
 				Global.minFPS = lastFPS;
 
@@ -50,8 +50,6 @@ public class GameDuration : MonoBehaviour {
 				Global.maxFPS = lastFPS;
 					
 			Global.fpsCounter ++;
-			// The frame that closes the window is counted here as well, hence the +1.
-			lastFPS = fps+1;
 			timeA = Time.timeSinceLevelLoad;
 			fps = 0;
 

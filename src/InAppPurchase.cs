@@ -34,10 +34,12 @@ public class InAppPurchase : MonoBehaviour {
 		switch (sku) {
 		case "oma_level2":
 			Global.isPurchasedLevel2 = true;
+			Global.levelsUnlocked [0] = true;	// OnCastleSelect opens location 1 by this slot
 			SavePurchase ();
 			break;
 		case "oma_level3":
 			Global.isPurchasedLevel3 = true;
+			Global.levelsUnlocked [1] = true;
 			SavePurchase ();
 			break;
 		case "oma_energy_pack1":
@@ -58,6 +60,7 @@ public class InAppPurchase : MonoBehaviour {
 	void SavePurchase ()
 	{
 		Global.SaveGamePlayerPrefs ();
+		Global.SaveUnlockedLevels ();
 		PlayerPrefs.Save ();
 		checkForMapUpdate = true;
 	}

@@ -279,16 +279,15 @@ public class MissionMenuState : MenuState {
     }
 
     /// <summary>
-    /// Grants the current mission's energy points and fills the unlock pop-up. Rank-up takes
-    /// priority over the item view, and anyItemUnlocked is set afterwards so the pause pop-up can
-    /// show the finished mission.
+    /// Fills the unlock pop-up. The item view (from the fight) grants the finished mission's energy
+    /// points and sets anyItemUnlocked so the pause pop-up can show the finished mission; the rank-up
+    /// view (from the map, after the item was claimed) grants nothing more.
     /// </summary>
     public void SetUnlockMissionFlag(bool isRankUpgrade)
     {
     	// Read before anything else changes, so the reward added matches the mission that was just
     	// finished.
     	int tempEP = MissionHandler.instance.GetCurrentMissionEnergyPoints(false);
-        EnergySystem.instance.EnergyPoints += tempEP;
 
 		if (isRankUpgrade)
     	{
@@ -301,6 +300,8 @@ public class MissionMenuState : MenuState {
 		}
 		else
 		{
+			EnergySystem.instance.EnergyPoints += tempEP;
+			anyItemUnlocked = true;
 			collectibleHudText.text = "NEW ITEM FOUND";
 			collectibleText.text = "REWARD";
 			collectiblePopupEP.text = "+" + tempEP;
@@ -321,8 +322,6 @@ public class MissionMenuState : MenuState {
                 collectibleText.enabled = false;  
             }
 		}
-
-        anyItemUnlocked = true;
     }
 
 	/// <summary>

@@ -239,11 +239,12 @@ public class ServerDataHandler : MonoBehaviour {
 
 
     /// <summary>
-    /// A permission counts as resolved once it is granted or marked never-ask. loadGame is never
-    /// set back to true, so one failed check stops every later poll from loading.
+    /// A permission counts as resolved once it is granted or marked never-ask; each poll checks
+    /// afresh, so loading goes on at the first poll that finds all three resolved.
     /// </summary>
     void InvokeGameLoad()
     {
+        loadGame = true;
         if (!NukePermissionGranter.isGrantedWriteExternalStoragePermission &&
             !NukePermissionGranter.isNeverAskWriteExternalStoragePermission)
         {

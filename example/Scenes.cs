@@ -68,6 +68,7 @@ public static class Scenes
 		fb.fbDisConnectBtn = new GameObject[3];
 
 		DailyRewardSystem daily = Add<DailyRewardSystem> ("DailyRewardSystem");
+		daily.dailyRewardPopUp = Go ("DailyRewardSystem.dailyRewardPopUp", null, false);	// the map's and main menu's back key close it
 		daily.dailyRewardUI = new DailyRewardUI[7];		// days 1..7
 		for (int i = 0; i < 7; i++)
 			daily.dailyRewardUI [i] = new DailyRewardUI {
@@ -105,6 +106,7 @@ public static class Scenes
 
 		// The location map: location 0 is always open, 1 and 2 have a lock, a help button and unlocked art.
 		map.notify = notify;
+		map.dailyRewardPopUp = mainMenu.dailyRewardPopUp = daily.dailyRewardPopUp;
 		map.levelScreen = Go ("MenuSystem.levelScreen", null, false);
 		map.scoreTextGameObject = new GameObject[3];
 		map.highScoreText = new Text[3];

@@ -46,6 +46,23 @@ public static class Launch
 		return string.Join("\n", commands.Select(Host.Execute).Where(s => !string.IsNullOrEmpty(s)));
 	}
 
+	/// <summary>Runs host commands and returns what the game logged meanwhile.</summary>
+	public static string Logged(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Do(commands);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
 
 	/// <summary>

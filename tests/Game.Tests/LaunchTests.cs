@@ -9,28 +9,11 @@ using Xunit;
 
 public class LaunchTests
 {
-	/// <summary>Runs host commands and returns what the game logged meanwhile.</summary>
-	static string Logged(params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Launch.Do(commands);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	[Fact]
 	public void OnlineLaunchLoadsTheServerConfigAndReachesTheMap()
 	{
 		Launch.Fresh();
-		string log = Logged("wait 12");
+		string log = Launch.Logged("wait 12");
 		string screen = Launch.Do("show");
 
 		Assert.Equal(3, log.Split('\n').Count(l => l.Contains("FindDocumentById")));
@@ -68,7 +51,7 @@ public class LaunchTests
 		Launch.Fresh();
 		Launch.Do("wait 12", "quit");
 		Launch.Relaunch();
-		string log = Logged("wait 12");
+		string log = Launch.Logged("wait 12");
 
 		Assert.DoesNotContain("FindDocumentById", log);
 		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", Launch.Do("show"));

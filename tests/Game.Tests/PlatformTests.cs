@@ -39,22 +39,6 @@ public class PlatformTests : IDisposable
 
 	static object[][] Java(string method) => AndroidJavaObject.Calls.Where(c => c.method == method).Select(c => c.args).ToArray();
 
-	static string Logged(params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Launch.Do(commands);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	// ---- 1. permissions ----
 
 	[Fact]
@@ -330,7 +314,7 @@ public class PlatformTests : IDisposable
 	public void MainMenuStartsTheMapAndOpensMoreGamesLeaderboardsAndAchievements()
 	{
 		Launch.Fresh();
-		string log = Logged("wait 12", "send MenuSystem OnClickStartGame", "send MenuSystem OnClickStoreButton", "send MenuSystem OnClickMoreGame",
+		string log = Launch.Logged("wait 12", "send MenuSystem OnClickStartGame", "send MenuSystem OnClickStoreButton", "send MenuSystem OnClickMoreGame",
 			"send MenuSystem MainMenuState.OnClickLeaderboardButton", "wait 0.5", "send MenuSystem MainMenuState.OnClickAchievementButton", "wait 0.5");
 		Assert.Equal(StateID.LevelSelectionState, MenuSystem.instance.CurrentStateID);
 		Assert.Equal("mainscreen_play", Global.buttonClicked);
@@ -349,7 +333,7 @@ public class PlatformTests : IDisposable
 		Launch.Do("wait 1.1");
 		Assert.False(MainMenu.NoInternetConnectionPopup.activeSelf);
 
-		string log = Logged("send MenuSystem OnClickMoreGame", "send MenuSystem MainMenuState.OnClickLeaderboardButton", "wait 0.5");
+		string log = Launch.Logged("send MenuSystem OnClickMoreGame", "send MenuSystem MainMenuState.OnClickLeaderboardButton", "wait 0.5");
 		Assert.Empty(Application.openedURLs);
 		Assert.DoesNotContain("[Social]", log);
 		Assert.Equal(3, FlurryAnalytics.events.Count(e => e.name == "misc_nointernet"));

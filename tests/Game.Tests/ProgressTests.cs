@@ -53,19 +53,6 @@ public class ProgressTests
 		return FlurryAnalytics.events.Last (e => e.name == name).parameters;
 	}
 
-	static string Logged (params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter ();
-		Console.SetOut (log);
-		try {
-			Launch.Do (commands);
-		} finally {
-			Console.SetOut (console);
-		}
-		return log.ToString ();
-	}
-
 	// ---- 1. missions ----
 
 	[Fact]
@@ -459,7 +446,7 @@ public class ProgressTests
 		Launch.Do ("wait 12");
 		Assert.False (Social.localUser.authenticated);
 
-		string log = Logged ("send MenuSystem OnClickLeaderboardButton", "wait 0.5");
+		string log = Launch.Logged ("send MenuSystem OnClickLeaderboardButton", "wait 0.5");
 		Assert.True (Social.localUser.authenticated);
 		Assert.Contains ("[Social] ShowLeaderboardUI", log);
 		// `send` reaches the main menu's button of the same name too, whose second sign-in finds the
@@ -473,12 +460,12 @@ public class ProgressTests
 	{
 		Launch.Fresh ();
 		Social.authenticateSucceeds = false;
-		string log = Logged ("wait 12", "send MenuSystem OnClickAchievementButton", "wait 0.5");
+		string log = Launch.Logged ("wait 12", "send MenuSystem OnClickAchievementButton", "wait 0.5");
 		Assert.False (GooglePlayServices.checkAuthentication);
 		Assert.DoesNotContain ("ShowAchievementsUI", log);
 
 		Social.authenticateSucceeds = true;
-		log = Logged ("send MenuSystem OnClickAchievementButton", "wait 0.5");
+		log = Launch.Logged ("send MenuSystem OnClickAchievementButton", "wait 0.5");
 		Assert.Contains ("[Social] ShowAchievementsUI", log);
 		Assert.DoesNotContain ("ShowLeaderboardUI", log);
 	}
@@ -501,11 +488,11 @@ public class ProgressTests
 	{
 		Launch.Fresh ();
 		Launch.Do ("wait 12");
-		string log = Logged ("send iosGameCenter ResetAllAchievements");
+		string log = Launch.Logged ("send iosGameCenter ResetAllAchievements");
 		// ResetAchievements marks every achievement through AchivementDone, as the code does.
 		Assert.Equal (1, PlayerPrefs.GetInt ("achivementCompletedUpdated23"));
 		Assert.DoesNotContain ("GameCenterPlatform.ResetAllAchievements", log);
-		log = Logged ("wait 0.3");
+		log = Launch.Logged ("wait 0.3");
 		Assert.Contains ("[Social] GameCenterPlatform.ResetAllAchievements", log);
 		Assert.Contains ("Reset done.", log);
 

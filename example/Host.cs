@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-	public const string Commands = "wait SECONDS | key KEYCODE | send OBJECT [COMPONENT.]METHOD [ARG] | touch OBJECT OTHER | state OBJECT NAME | pause | resume | quit | show";
+	public const string Commands = "wait SECONDS | key KEYCODE | send OBJECT [COMPONENT.]METHOD [ARG] | touch OBJECT OTHER | state OBJECT NAME | net on|off | os TEXT | pause | resume | quit | show";
 
 	/// <summary>Registers ParserScene and LandscapeScene (build indexes 0 and 1) and loads ParserScene.</summary>
 	public static void Start ()
@@ -77,6 +77,17 @@ public static class Host
 				Engine.Step ();
 				return "";
 			}
+			// The stand-in device: connection and OS version (SystemInfo.operatingSystem), as the tests set them.
+			case "net":
+				Need (w, 2);
+				if (w [1] != "on" && w [1] != "off")
+					throw new ArgumentException ("net takes on or off");
+				Application.internetReachability = w [1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+				return "";
+			case "os":
+				Need (w, 2);
+				SystemInfo.operatingSystem = line.Substring (2).Trim ();
+				return "";
 			case "pause":
 				Engine.Pause ();
 				return "";
@@ -98,8 +109,8 @@ public static class Host
 
 	/// <summary>
 	/// The screen: the scene and menu state, then each active object (itself and every parent active), one a
-	/// line, indented under its parents; objects with a Text show it as name: "text". The holder parents of the
-	/// engine's placeholders are left out.
+	/// line, indented under its parents; objects with a Text show it as name: "text", an Image less than full
+	/// its fill. The holder parents of the engine's placeholders are left out.
 	/// </summary>
 	public static string Show ()
 	{
@@ -118,6 +129,9 @@ public static class Host
 			Text text = go.GetComponent<Text> ();
 			if (text != null)
 				sb.Append (": \"").Append (text.text.Replace ("\n", "\\n")).Append ('"');
+			Image image = go.GetComponent<Image> ();
+			if (image != null && image.fillAmount < 1f)
+				sb.Append (" fill ").Append (image.fillAmount.ToString ("0.00", CultureInfo.InvariantCulture));
 		}
 		return sb.ToString ();
 	}

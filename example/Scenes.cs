@@ -35,7 +35,7 @@ public static class Scenes
 			Day (1), Day (3), Day (7), Day (15), Day (30), Day (50) };
 		notify.hoursNotification = new HoursNotification[0];
 		notify.minutesNotification = new MinutesNotification[] {
-			new MinutesNotification { notificationName = "energy_full", notificationTitle = "One Man Army", notificationMessage = "Your energy is full!" } };
+			new MinutesNotification { notificationName = "energy_full", notificationTitle = "Castle defence", notificationMessage = "Your energy is full!" } };
 		Add<AchievementManager> ("AchievementManager");
 		Add<GooglePlayServices> ("GooglePlayServices");		// keeps itself; a reload's copy destroys itself
 		Add<ZaprCall> ("ZaprCall");					// the Zapr plug-in calls back by this name
@@ -214,7 +214,7 @@ public static class Scenes
 		ai.R_Chariot.gameObject.AddComponent<BoxCollider2D> ();
 		ai.L_Chariot = Add<Animator> ("ChariotLeft", null, "Chariot Left");
 		ai.L_Chariot.gameObject.AddComponent<BoxCollider2D> ();
-		ai.dragon = Go ("Dragon", null, true, "Dragon");
+		ai.dragon = Go ("Dragon", null, false, "Dragon");	// shown when it comes
 		ai.dragonAnimator = ai.dragon.AddComponent<Animator> ();
 		ai.dragonCollider = ai.dragon.AddComponent<BoxCollider2D> ();
 
@@ -228,11 +228,13 @@ public static class Scenes
 		input.character = Go ("Character", null, true, "Character");
 		input.rb2d = input.character.AddComponent<Rigidbody2D> ();
 		input.jumpControllerGround = Add<SingleJumpController> ("SingleJumpController").gameObject;
+		input.particle = Go ("ReviveParticle", null, false);	// shown on a revive, hidden by Disable_Particle_Effect
+		input.particleAnimator = input.particle.AddComponent<Animator> ();
 
 		// Animation-event receivers.
 		Add<ThrowSpear> ("ThrowSpear");
 		Add<EnableButton> ("EnableButton");
-		Add<RestartGame_n_PlayDeathAnim> ("RestartGame_n_PlayDeathAnim");
+		Add<RestartGame_n_PlayDeathAnim> ("RestartGame_n_PlayDeathAnim").particle = input.particle;
 		Add<Random_Idle_Anim_Manager> ("Random_Idle_Anim_Manager");
 		Add<DisableButtonsInSplashScreen> ("DisableButtonsInSplashScreen");
 	}
@@ -264,7 +266,7 @@ public static class Scenes
 
 	static DaysNotification Day (int day)
 	{
-		return new DaysNotification { notificationName = "day" + day + "_nudge", notificationTitle = "One Man Army",
+		return new DaysNotification { notificationName = "day" + day + "_nudge", notificationTitle = "Castle defence",
 			notificationMessage = "Your castles need you!", day = day };
 	}
 }

@@ -11,8 +11,8 @@ using System.Text;
 /// </summary>
 public static class AESEncryption {
 
-	static readonly byte[] key = Encoding.UTF8.GetBytes ("OneManArmy#Save1");
-	static readonly byte[] iv = Encoding.UTF8.GetBytes ("OMA-Prefs-IV-016");
+	static readonly byte[] key = Encoding.UTF8.GetBytes ("GameSaveData#Key");
+	static readonly byte[] iv = Encoding.UTF8.GetBytes ("GamePrefs-IV-016");
 
 	public static string EncryptInt(int value)
 	{

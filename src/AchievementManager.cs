@@ -104,14 +104,13 @@ public class AchievementManager : MonoBehaviour {
 	}
 	
 	public void ResetAchievements(){
-		if (PlayerPrefs.HasKey ("Achivements")) {
-			for(int i = 0 ; i< MAX_ACHIVEMENTS ; i++){	
-				AchivementDone(i);		
-			}
+		for(int i = 0 ; i< MAX_ACHIVEMENTS ; i++){	
+			achivementCompleted[i] = false;		
 		}
 		for(int i = 0 ; i< MAX_ACHIVEMENTS_Updated ; i++){	
-			AchivementDone(i);		
+			achivementCompletedUpdated[i] = false;		
 		}
+		saveAchivements();
 	}	
 	
 	public void setAchivementDisplay(int achivement){

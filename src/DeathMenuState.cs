@@ -196,6 +196,8 @@ public class DeathMenuState : MenuState {
 		// The back key closes the topmost popup first.
 		if (leaderbordPOpup.activeSelf) {
 			OnClickLeaderboardClose ();
+		} else if (GetComponent<LevelSelection> ().settingPopup.activeSelf) {
+			GetComponent<LevelSelection> ().OnSettingClose ();
 		} else if (RateUs.instance.OnBack ()) {
 			return;
 		} else if (EnergySystem.instance.energyPopup.activeSelf) {

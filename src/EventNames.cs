@@ -830,8 +830,9 @@ public class Param9
 		{    
 
 			string str = string.Empty;
-			// iD is fixed at 0, so this getter always returns "item01_short_sword".
-			int iD = 0;
+			// The counters already include the mission just finished, so its item is at their total minus one.
+			int iD = MissionHandler.instance.SpearFearCurrentMisssion + MissionHandler.instance.CannonKaboomCurrentMisssion + 
+				MissionHandler.instance.DragonBurpCurrentMisssion - 1;
 			switch(iD)
 			{
 				

@@ -23,7 +23,7 @@ public class InAppPurchase : MonoBehaviour {
 
 	public void ProceedToPurchase (string sku)
 	{
-		Billing.BillingStandIn.Purchase (sku, OnPurchaseResult);
+		Billing.Store.Purchase (sku, OnPurchaseResult);
 	}
 
 	void OnPurchaseResult (string sku, bool isPaid)

@@ -47,7 +47,7 @@ public class RateUs : MonoBehaviour
 
 	public void GoToStore()
 	{
-		// Once saved, EnablePopup never shows the popup again.
+		// Once saved, EnablePopup never shows the popup again (as after "never").
 		isRated = true;
 		rateUsPopup.SetActive(false);
 		PlayerPrefsX.SetBool("isRated", isRated);
@@ -69,7 +69,7 @@ public class RateUs : MonoBehaviour
 
 	void EnablePopup()
 	{
-		if(!isRated)
+		if(!isRated && !isNeverClicked)
 		{
 			isRateUsPopupShown = true;
 			PlayerPrefsX.SetBool("RateUsPopupShown",isRateUsPopupShown);

@@ -648,6 +648,12 @@ public class ServerDataHandler : MonoBehaviour {
             Application.Quit();
         }
 
+        // The on-line load is under way and its data has not all arrived: a lost connection stops it.
+        if (storageService != null && progressCounter < 10f && !MenuSystem.CheckInternetConnection())
+        {
+            isInterrupted = true;
+        }
+
         if (isInterrupted)
         {
             if (!IsDataLoaded || !isSceneLoaded)

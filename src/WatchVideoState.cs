@@ -129,7 +129,7 @@ public class WatchVideoState : MenuState {
 	/// <summary>
 	/// Called by AdManager when the revive video has played to the end. The player rises where
 	/// he fell (InputHandler plays the recovery, whose animation events restart the attacks), the
-	/// dragon and the bombs are set back and the run goes on with its score.
+	/// dragon and the bombs are set back, a blast overlay fades and the run goes on with its score.
 	/// </summary>
 	public void ReviveAfterVideo ()
 	{
@@ -152,6 +152,10 @@ public class WatchVideoState : MenuState {
 		AIHandler.instance.isPlayerDie = false;
 		AIHandler.instance.ReviveAfterFireBallDeath ();
 		AIHandler.instance.ResetBombAfterRevive ();
+		// The overlay of a bomb or fireball death fades out as the run goes on.
+		if (AIHandler.instance.blastImpactBG2.activeSelf || AIHandler.instance.blastImpactBG3.activeSelf) {
+			AIHandler.instance.StartCoroutine (AIHandler.instance.FadeBlastImpact ());
+		}
 		InputHandler.instance.Respawn_From_Death_Animations ();
 
 		MenuSystem.instance.changeState (StateID.InGameMenuState, false);

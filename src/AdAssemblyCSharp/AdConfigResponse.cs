@@ -34,6 +34,9 @@ namespace AdAssemblyCSharp
         Storage storage = (Storage)response;
         IList<Storage.JSONDocument> jsonDocList = storage.GetJsonDocList ();
         WriteAdDataIntoText (jsonDocList [0].GetJsonDoc ());
+        // The next fetch of the set-up comes a day after this one.
+        ServerDataHandler.savedDate = DateTime.Now;
+        ServerDataHandler.SaveDay ();
       }
     }
     /// <summary>
@@ -240,12 +243,10 @@ namespace AdAssemblyCSharp
                 }
                 break;
               }
-            // For zapr the enable flag stays false whatever the JSON holds. Only the key's
-            // presence is checked, and the value is never read.
             case "enable":
               {
                 if (entry.Value != null) {
-                  enable = false;
+                  enable = Convert.ToBoolean (entry.Value.ToString ());
                 }
                 break;
               }
@@ -461,12 +462,10 @@ namespace AdAssemblyCSharp
                 }
                 break;
               }
-            // For inmobi the enable flag stays false whatever the JSON holds. Only the key's
-            // presence is checked.
             case "enable":
               {
                 if (entry.Value != null) {
-                  enable = false;
+                  enable = Convert.ToBoolean (entry.Value.ToString ());
                 }
                 break;
               }
@@ -875,12 +874,10 @@ namespace AdAssemblyCSharp
                 }
                 break;
               }
-            // For admob the enable flag stays false whatever the JSON holds. Only the key's
-            // presence is checked.
             case "enable":
               {
                 if (entry.Value != null) {
-                  enable = false;
+                  enable = Convert.ToBoolean (entry.Value.ToString ());
                 }
                 break;
               }

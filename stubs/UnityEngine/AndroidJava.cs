@@ -1,5 +1,5 @@
 // Stand-in for the phone's Java side (AndroidJavaObject/AndroidJavaClass): each call is recorded in Calls and
-// answered by a plug-in stand-in's handler, else by a value the host set, else by the type's default.
+// printed on one line and answered by a plug-in stand-in's handler, else by a value the host set, else by the type's default.
 using System;
 using System.Collections.Generic;
 
@@ -36,7 +36,9 @@ namespace UnityEngine
 		object Answer (string method, object[] args)
 		{
 			args = args ?? new object[0];
-			Calls.Add (new JavaCall { className = className, method = method, args = args });
+			JavaCall call = new JavaCall { className = className, method = method, args = args };
+			Calls.Add (call);
+			Console.WriteLine ("[Java] " + call);
 			string key = className + "." + method;
 			if (Handlers.TryGetValue (key, out Func<object[], object> handler))
 				return handler (args);

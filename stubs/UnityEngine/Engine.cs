@@ -203,8 +203,9 @@ namespace UnityEngine
 
 		static void SendToStarted (string message)
 		{
-			foreach (MonoBehaviour mb in behaviours.ToArray ())
-				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled)
+			// Those enabled during this pass get their first call on the next frame; those disabled meanwhile none.
+			foreach (MonoBehaviour mb in behaviours.Where (b => b.started && !b.destroyed && b.isActiveAndEnabled).ToArray ())
+				if (!mb.destroyed && mb.isActiveAndEnabled)
 					Call (mb, message, null, false, out _);
 		}
 

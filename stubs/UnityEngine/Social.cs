@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Social API (the platform's sign-in, achievements and leaderboards service) and
 // GameCenterPlatform: a plain local stand-in. Sign-in succeeds unless Social.authenticateSucceeds is false;
-// reports are recorded in Social.reportedProgress / Social.reportedScores and answered true; the UIs only log.
+// reports are printed, recorded in Social.reportedProgress / Social.reportedScores and answered true; the UIs only log.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -85,6 +85,7 @@ namespace UnityEngine
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			reportedProgress.Add((achievementID, progress));
+			Console.WriteLine("[Social] ReportProgress " + achievementID + " " + progress);
 			if (callback != null)
 				callback(true);
 		}
@@ -92,6 +93,7 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
 			reportedScores.Add((score, board));
+			Console.WriteLine("[Social] ReportScore " + board + " " + score);
 			if (callback != null)
 				callback(true);
 		}

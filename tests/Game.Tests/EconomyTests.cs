@@ -136,7 +136,7 @@ public class EconomyTests
 	public void PaidEnergyPackAddsItsEnergyPastTheCap ()
 	{
 		Install (true);
-		Billing.BillingStandIn.pays = true;
+		Billing.Store.pays = true;
 		Launch.Do ("send InAppPurchase ProceedToPurchase oma_energy_pack3");
 		Assert.Equal (70, ES.EnergyPoints);
 	}
@@ -260,7 +260,9 @@ public class EconomyTests
 	public void VideoPlaysThroughTheReadyNetworkAndPaysOut ()
 	{
 		Install (true, () => Energy (5, 0));
-		Assert.DoesNotContain (AndroidJavaObject.Calls, c => c.method == "initZaprSDKAd");
+		// The shipped set-up enables zapr too: it is started and loads a video, but vmax ranks first.
+		Assert.Contains (AndroidJavaObject.Calls, c => c.method == "initZaprSDKAd");
+		Assert.Equal ("onAdReady", ZaprCall.instance.zaprStatus);
 		Assert.True (VmaxAdManager.isInterstialAvailable);
 		Assert.True (AdManager.instance.IsVideoAdsAvailable ());
 
@@ -269,10 +271,10 @@ public class EconomyTests
 		Assert.Equal ("vmax", LastEvent ("ads_incentvid_start", "ad_network"));
 		Assert.False (MenuSystem.instance.GetComponent<LevelSelection> ().loadingScreen.activeSelf);
 		Assert.False (AdManager.instance.videoAdShowCalled);
-		Assert.False (AdManager.instance.IsVideoAdsAvailable ());
+		Assert.False (VmaxAdManager.isVideoAvailable);
 
 		Launch.Do ("wait 1.1");
-		Assert.True (AdManager.instance.IsVideoAdsAvailable ());
+		Assert.True (VmaxAdManager.isVideoAvailable);
 	}
 
 	[Fact]
@@ -281,7 +283,6 @@ public class EconomyTests
 		Launch.Fresh ();
 		for (int i = 0; i < 600 && AdManager.adNetworks [AdManager.ZAPR] == null; i++)
 			Engine.Step ();			// until the ad set-up is read, before the map starts the networks
-		AdManager.adNetworks [AdManager.ZAPR].isEnabled = true;		// the set-up never enables zapr
 		AdManager.adNetworks [AdManager.ZAPR].priorityRankForIncentVideo = 0;
 		Launch.Do ("wait 12");
 		Assert.Equal ("onAdReady", ZaprCall.instance.zaprStatus);
@@ -382,7 +383,7 @@ public class EconomyTests
 		Assert.False (Global.isPurchasedLevel2);
 		Assert.True (map.lockImageGameObject [0].activeSelf);
 
-		Billing.BillingStandIn.pays = true;
+		Billing.Store.pays = true;
 		Launch.Do ("send MenuSystem OnClickLevelBuy", "wait 0.5");
 		Assert.True (Global.isPurchasedLevel2);
 		Assert.False (map.lockImageGameObject [0].activeSelf);

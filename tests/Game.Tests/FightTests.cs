@@ -227,6 +227,10 @@ public class FightTests
 		Assert.Equal("Dragon", AIHandler.DeathType);
 		Assert.Contains("Burn_Player", AI.playerAnimator.triggers);
 		Assert.True(AI.blastImpactBG3.activeSelf);
+		// The overlay fades once a revive video has played.
+		WatchVideoState.instance.ReviveAfterVideo();
+		Launch.Do("wait 2");
+		Assert.True(AI.blastImpactBG3.GetComponent<SpriteRenderer>().color.a <= 0f);
 	}
 
 	// ---- 6. waves ----
@@ -424,6 +428,10 @@ public class FightTests
 		Assert.Equal(StateID.InGameMenuState, State);
 		Assert.Equal(0, Global.currentScore);
 		Die();
+		// The back key closes the settings popup first and stays on the death menu.
+		Launch.Do("send MenuSystem LevelSelection.OnSettingClick", "key Escape");
+		Assert.False(MenuSystem.instance.GetComponent<LevelSelection>().settingPopup.activeSelf);
+		Assert.Equal(StateID.DeathMenuState, State);
 		Launch.Do("send MenuSystem OnClickGameOverHomeButton");
 		Assert.Equal(StateID.LevelSelectionState, State);
 	}

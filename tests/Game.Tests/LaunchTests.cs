@@ -50,10 +50,31 @@ public class LaunchTests
 	{
 		Launch.Fresh();
 		Launch.Do("wait 12", "quit");
+		// The server's ad set-up saves its day: the next fetch comes a day later.
+		Assert.Equal(DateTime.Today, Convert.ToDateTime(PlayerPrefs.GetString("currentDay")).Date);
 		Launch.Relaunch();
 		string log = Launch.Logged("wait 12");
 
 		Assert.DoesNotContain("FindDocumentById", log);
 		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", Launch.Do("show"));
+
+		PlayerPrefs.SetString("currentDay", "" + DateTime.Now.AddDays(-1));
+		Launch.Do("quit");
+		Launch.Relaunch();
+		Assert.Single(Launch.Logged("wait 12").Split('\n'), l => l.Contains("FindDocumentById"));
+	}
+
+	[Fact]
+	public void ConnectionLostWhileLoadingShowsThePopupWhoseButtonLoadsAgain()
+	{
+		Launch.Fresh();
+		Launch.Do("wait 2", "net off", "wait 1");
+		Assert.True(ServerDataHandler.instance.internetConnectionPopup.activeSelf);
+		Launch.Do("wait 12");
+		Assert.StartsWith("scene: ParserScene", Launch.Do("show"));
+
+		Launch.Do("net on", "send ServerDataHandler OnClickNoInternetPopup", "wait 12");
+		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", Launch.Do("show"));
+		Assert.True(File.Exists(Path.Combine(Launch.dataDir, "ServerData.txt")));
 	}
 }

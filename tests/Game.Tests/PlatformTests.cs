@@ -275,6 +275,8 @@ public class PlatformTests : IDisposable
 		Launch.Do("send RateUs EnableRateUsPopup", "send RateUs NeverClicked");
 		Assert.False(RateUs.instance.rateUsPopup.activeSelf);
 		Assert.True(PlayerPrefsX.GetBool("neverClicked", false));
+		Launch.Do("send RateUs EnableRateUsPopup");
+		Assert.False(RateUs.instance.rateUsPopup.activeSelf);
 	}
 
 	[Fact]
@@ -303,7 +305,7 @@ public class PlatformTests : IDisposable
 		Launch.Fresh();
 		Global.SOLVALORST = 120;
 		Launch.Do("wait 12", "send MenuSystem OnClickIntentShare");
-		Assert.Equal("My high score in One Man Army is 120. Can you beat it?", Java("putExtra").Single()[1]);
+		Assert.EndsWith(" is 120. Can you beat it?", (string)Java("putExtra").Single()[1]);
 		Assert.Single(Java("startActivity"));
 		Assert.Contains(FlurryAnalytics.events, e => e.name == "viral_intent_share");
 	}

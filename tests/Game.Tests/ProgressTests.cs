@@ -219,6 +219,7 @@ public class ProgressTests
 		SaveFlags (2);
 		Fight (0);
 		Kills (2, 5);
+		Assert.Equal ("item03_leather_boots", Event ("progression_newitem_found") ["item_id"]);	// the third mission's item
 		int energy = EnergySystem.instance.EnergyPoints;
 		Home ();
 		string screen = Launch.Do ("show");
@@ -488,9 +489,11 @@ public class ProgressTests
 	{
 		Launch.Fresh ();
 		Launch.Do ("wait 12");
+		AchievementManager.instance.AchivementDone (3);
 		string log = Launch.Logged ("send iosGameCenter ResetAllAchievements");
-		// ResetAchievements marks every achievement through AchivementDone, as the code does.
-		Assert.Equal (1, PlayerPrefs.GetInt ("achivementCompletedUpdated23"));
+		// The local flags are cleared and saved before the service's reset.
+		Assert.Equal (0, PlayerPrefs.GetInt ("achivementCompletedUpdated3"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("achivementCompletedUpdated23"));
 		Assert.DoesNotContain ("GameCenterPlatform.ResetAllAchievements", log);
 		log = Launch.Logged ("wait 0.3");
 		Assert.Contains ("[Social] GameCenterPlatform.ResetAllAchievements", log);

@@ -4,7 +4,7 @@ using System;
 
 namespace Billing
 {
-	public static class BillingStandIn
+	public static class Store
 	{
 		/// <summary>False: every purchase fails. Only a test sets it.</summary>
 		public static bool pays;

@@ -15,6 +15,7 @@ public static class Scenes
 		sdh.gameObject.AddComponent<AudioSource> ();	// OnClickNoInternetPopup plays it
 		sdh.loadingBarImage = Add<Image> ("ServerDataHandler.loadingBarImage");
 		sdh.loadingBarImage.fillAmount = 0f;			// the bar fills from empty
+		sdh.noInternetConnectionText = "No internet connection";	// the loading text under the no-internet popup
 		Add<NukePermissionGranter> ("NukePermissionGranter");
 		Add<AndroidNative> ("AndroidNative");
 		Add<VmaxAdManager> ("VmaxAdManager");		// the ad plug-in calls back by this name

@@ -1,5 +1,6 @@
-// Stand-in for the phone's Java side (AndroidJavaObject/AndroidJavaClass): each call is recorded in Calls and
-// printed on one line and answered by a plug-in stand-in's handler, else by a value the host set, else by the type's default.
+// Stand-in for the phone's Java side (AndroidJavaObject/AndroidJavaClass): each call is recorded in Calls,
+// printed on one line and answered by a plug-in stand-in's handler, else by a value the host set, else by the
+// type's default.
 using System;
 using System.Collections.Generic;
 

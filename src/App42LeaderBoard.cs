@@ -552,8 +552,11 @@ public class App42LeaderBoard : MonoBehaviour
             {
                 instance.GetBestScore();
             }
-            MenuSystem.instance.GetComponent<LevelSelection>().ShowLevelBestScore();
-            instance.loadingScreen.SetActive(false);
+            else
+            {
+                MenuSystem.instance.GetComponent<LevelSelection>().ShowLevelBestScore();
+                instance.loadingScreen.SetActive(false);
+            }
             Debug.Log("In Exception");
         }
     }
@@ -801,6 +804,7 @@ public class App42LeaderBoard : MonoBehaviour
         public void OnException(System.Exception e)
         {
             App42Log.Console("Exception : " + e);
+            MenuSystem.instance.GetComponent<DeathMenuState>().showUserLocalBestScore();
         }
     }
 

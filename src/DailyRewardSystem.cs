@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,13 +35,13 @@ public class DailyRewardSystem : MonoBehaviour {
     public static DateTime today;
 			
 	/// <summary>
-	/// Stored with the device culture's ToString; parsing fails if the culture changes between save
-	/// and load.
+	/// Stored in the invariant culture, so a change of the device's language or region reads the
+	/// same time.
 	/// </summary>
 	public DateTime lastTimeUserArrived
 	{
-		set {PlayerPrefs.SetString("LastTimeUserArrived" , value.ToString());}
-		get {return Convert.ToDateTime(PlayerPrefs.GetString("LastTimeUserArrived", DateTime.Now.ToString()));}
+		set {PlayerPrefs.SetString("LastTimeUserArrived" , value.ToString(CultureInfo.InvariantCulture));}
+		get {return Convert.ToDateTime(PlayerPrefs.GetString("LastTimeUserArrived", DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);}
 	}
 	
 	public static int userCurrentDayInGame
@@ -83,11 +84,11 @@ public class DailyRewardSystem : MonoBehaviour {
 	private void SetStartDate()
 	{
 		if (PlayerPrefs.HasKey("DateInitialized"))
-			startDate = Convert.ToDateTime(PlayerPrefs.GetString("DateInitialized"));
+			startDate = Convert.ToDateTime(PlayerPrefs.GetString("DateInitialized"), CultureInfo.InvariantCulture);
 		else
 		{
 			startDate = System.DateTime.Now;
-			PlayerPrefs.SetString("DateInitialized", startDate.ToString());
+			PlayerPrefs.SetString("DateInitialized", startDate.ToString(CultureInfo.InvariantCulture));
 		}
 
         // The day count is rounded, so under half a day since the first run counts as day 0 and
@@ -108,7 +109,7 @@ public class DailyRewardSystem : MonoBehaviour {
 					userCurrentDayInGame = 1;
 					lastTimeUserArrived = DateTime.Now;
 					startDate = System.DateTime.Now;
-					PlayerPrefs.SetString("DateInitialized", startDate.ToString());
+					PlayerPrefs.SetString("DateInitialized", startDate.ToString(CultureInfo.InvariantCulture));
 				}
 				else
 				{
@@ -151,12 +152,13 @@ public class DailyRewardSystem : MonoBehaviour {
 	/// </summary>
 	public bool IsUserArrivingSameDay()
 	{
-		// Relies on today having been set by an earlier GetDaysPassed call.
-		TimeSpan TS1 = today.Subtract(lastTimeUserArrived);
+		// Relies on today having been set by an earlier GetDaysPassed call. Calendar days are
+		// compared, so a later visit on the same date is the same day whatever the hours between.
+		TimeSpan TS1 = today.Date.Subtract(lastTimeUserArrived.Date);
 		double diff = TS1.TotalDays;
 		int dayDiff = int.Parse(diff.ToString("0"));
-		// A rounded gap above 1 day marks a skipped day; for example, 1.6 days rounds to 2 and
-		// counts as skipped.
+		// A gap above 1 calendar day marks a skipped day; for example, Monday to Wednesday counts
+		// as skipped.
 		if( dayDiff > 1)
 		{
 			isDaySkipped = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -75,8 +76,8 @@ public class EnergySystem : MonoBehaviour
     {
         get
         {
-            // Empty means no regeneration countdown is running; otherwise it holds
-            // DateTime.Now.ToString() in the current culture.
+            // Empty means no regeneration countdown is running; otherwise it holds the start time
+            // in the invariant culture.
             return PlayerPrefs.GetString("RegenerationTime", string.Empty);
         }
         set
@@ -342,7 +343,7 @@ public class EnergySystem : MonoBehaviour
         // keeps its progress.
         if (EnergyPoints < maxRegeneratingEnergyPoints && RegenerationTime.Equals(string.Empty))
         {
-            RegenerationTime = DateTime.Now.ToString();
+            RegenerationTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             ShowEPTimeBar(true);
         }
 
@@ -397,8 +398,8 @@ public class EnergySystem : MonoBehaviour
     {
         if (EnergyPoints < maxRegeneratingEnergyPoints)
         {
-            // Parsed with the same culture that wrote it via DateTime.Now.ToString().
-            DateTime time = Convert.ToDateTime(RegenerationTime);
+            // Parsed in the invariant culture that wrote it.
+            DateTime time = Convert.ToDateTime(RegenerationTime, CultureInfo.InvariantCulture);
             int minuteDiff = (int)(DateTime.Now - time).TotalMinutes;
             if (minuteDiff >= regenerationTimePerEP)
             {
@@ -418,7 +419,8 @@ public class EnergySystem : MonoBehaviour
                     int restTime = minuteDiff % regenerationTimePerEP;
                     // The leftover minutes carry over by backdating the new start. From the
                     // example above, 5 minutes remain, so the start moves to 5 minutes ago.
-                    RegenerationTime = DateTime.Now.AddMinutes(-restTime).ToString();
+                    time = DateTime.Now.AddMinutes(-restTime);
+                    RegenerationTime = time.ToString(CultureInfo.InvariantCulture);
                 }
             }
 
@@ -638,7 +640,7 @@ public class EnergySystem : MonoBehaviour
             EPRemoveAnimation.SetTrigger("RemoveEP");
             if (Global.currentStateID == StateID.DeathMenuState)
             {
-                HUDEPText.text = (EnergyPoints - 1).ToString();
+                HUDEPText.text = EnergyPoints.ToString();
             }
             else
             {
@@ -678,7 +680,7 @@ public class EnergySystem : MonoBehaviour
         int timeDiff = 0;
         // Requires a running countdown; an empty RegenerationTime makes Convert.ToDateTime throw
         // FormatException.
-        DateTime time = Convert.ToDateTime(RegenerationTime);
+        DateTime time = Convert.ToDateTime(RegenerationTime, CultureInfo.InvariantCulture);
         int minuteDiff = (int)(DateTime.Now - time).TotalMinutes;
         // Minutes until full. Example: 7 points, cap 10, 10 minutes each, 4 minutes elapsed gives
         // 30 - 4 = 26.

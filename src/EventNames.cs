@@ -211,9 +211,9 @@ public class Param5
 		{               
 			parameterPassed = "top_score";
 
-			// Counts every unlocked level and uses the count as an index, so it reads the slot
-			// just past the last unlocked level. For example, 3 unlocked levels read
-			// levelHighestScore[3].
+			// levelsUnlocked[k] means location k + 1 is open, so the count of its set slots is the
+			// index of the furthest open location. For example, both slots set read
+			// levelHighestScore[2].
 			int count = 0;
 			for(int i = 0; i< Global.levelsUnlocked.Length; i++)
 			{
@@ -313,9 +313,16 @@ public class Param6
 		get
 		{               
 			parameterPassed = "unlocked_till";
-			// Uses the same levelID + 1 value as LocationNumber, not a count of the unlocked
-			// levels.
-			return Global.levelID + 1;       //int
+			// The furthest open location, one-based: the first plus each unlocked slot.
+			int count = 0;
+			for(int i = 0; i< Global.levelsUnlocked.Length; i++)
+			{
+				if(Global.levelsUnlocked[i])
+				{
+					count++;
+				}
+			}
+			return count + 1;       //int
 		}
 	}
 
@@ -743,9 +750,8 @@ public class Param9
 				}
 			}
 
-			// Like the Param5 TopScore, but one slot further on. For example, 3 unlocked levels
-			// read levelHighestScore[4].
-			return Global.levelHighestScore[count + 1];       //int
+			// Like the Param5 TopScore: the best score of the furthest open location.
+			return Global.levelHighestScore[count];       //int
 		}
 	}
 

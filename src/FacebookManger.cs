@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
@@ -43,10 +44,10 @@ public static class TodayData
 	{
 		// On first run no date is stored, so the current time is used and the first ResetData
 		// finds no day change.
-		string str = PlayerPrefs.GetString("currentDay", string.Empty + DateTime.Now);
-		// The date is stored and parsed with the device culture, so a culture change between save
-		// and load can make this parse throw.
-		savedDate = Convert.ToDateTime(str);
+		string str = PlayerPrefs.GetString("currentDay", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+		// The date is stored and parsed in the invariant culture, so a change of the device's
+		// language or region between save and load reads the same date.
+		savedDate = Convert.ToDateTime(str, CultureInfo.InvariantCulture);
 	}
 	public static void SaveDay()
 	{
@@ -54,7 +55,7 @@ public static class TodayData
 		// written.
 		ResetData();
 
-		PlayerPrefs.SetString("currentDay", string.Empty + savedDate);
+		PlayerPrefs.SetString("currentDay", savedDate.ToString(CultureInfo.InvariantCulture));
 	}
 
 	public static void ResetData()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class FixedRatio : MonoBehaviour
 {
@@ -25,12 +26,12 @@ public class FixedRatio : MonoBehaviour
 		{
 			// Ratios are compared by the first four characters of their printed form, so 9/16
 			// (0.5625) matches any screen whose ratio prints as "0.56".
-			string ratio4_3 = (4f / 6f).ToString();
-			string ratio16_10 = (6.25f / 10f).ToString();
-			string ratio16_9 = (9f / 16f).ToString();
-			string ratio3_4 = (3f / 4f).ToString();
-			string ratio37_64 = (37f / 64f).ToString();
-			string ratio3_5 = (3f / 5f).ToString();
+			string ratio4_3 = (4f / 6f).ToString(CultureInfo.InvariantCulture);
+			string ratio16_10 = (6.25f / 10f).ToString(CultureInfo.InvariantCulture);
+			string ratio16_9 = (9f / 16f).ToString(CultureInfo.InvariantCulture);
+			string ratio3_4 = (3f / 4f).ToString(CultureInfo.InvariantCulture);
+			string ratio37_64 = (37f / 64f).ToString(CultureInfo.InvariantCulture);
+			string ratio3_5 = (3f / 5f).ToString(CultureInfo.InvariantCulture);
 
 			ratio4_3 = ratio4_3.Substring(0, 4);
 			ratio16_10 = ratio16_10.Substring(0, 4);
@@ -52,7 +53,7 @@ public class FixedRatio : MonoBehaviour
 			float x = (targetWidth / targetHeight / std - 1f) / 2;
 
 			// If no branch below matches, mainCamera.rect keeps whatever value it already had.
-			string realRatio = (targetWidth / targetHeight).ToString();
+			string realRatio = (targetWidth / targetHeight).ToString(CultureInfo.InvariantCulture);
 			if (realRatio.Length > 3)
 			{
 				realRatio = realRatio.Substring(0, 4);
@@ -77,12 +78,12 @@ public class FixedRatio : MonoBehaviour
 		} else {
 			// Equal width and height also lands here. Width stays full and only the height
 			// fraction shrinks.
-			string ratio3_2 = (1.5f).ToString();
-			string ratio16_102 = (1.6f).ToString();
-			string ratio16_92 = (16f / 9f).ToString();
-			string ratio4_32_5 = (4f / 3f).ToString();
-			string ratio32_9 = (2.88f / 1.6875f).ToString();
-			string ratio5_3 = (5f / 3f).ToString();
+			string ratio3_2 = (1.5f).ToString(CultureInfo.InvariantCulture);
+			string ratio16_102 = (1.6f).ToString(CultureInfo.InvariantCulture);
+			string ratio16_92 = (16f / 9f).ToString(CultureInfo.InvariantCulture);
+			string ratio4_32_5 = (4f / 3f).ToString(CultureInfo.InvariantCulture);
+			string ratio32_9 = (2.88f / 1.6875f).ToString(CultureInfo.InvariantCulture);
+			string ratio5_3 = (5f / 3f).ToString(CultureInfo.InvariantCulture);
 			string ratio5_32 = "1.59";
 			string ratio1_52 = "1.50";
 
@@ -121,7 +122,7 @@ public class FixedRatio : MonoBehaviour
 				ratio5_3 = ratio5_3.Substring(0, 4);
 			}
 
-			string realRatio = (targetWidth / targetHeight).ToString();
+			string realRatio = (targetWidth / targetHeight).ToString(CultureInfo.InvariantCulture);
 			if (realRatio.Length > 3)
 			{
 				realRatio = realRatio.Substring(0, 4);

@@ -14,9 +14,7 @@ public class FlurryClass  {
 	public FlurryClass () {
 	}
 	public static void StartFlurrySession(string flurryID) {
-		// The session starts with Global.flurryID, not the flurryID argument, so the argument has
-		// no effect.
-		FlurryAnalytics.startSession (Global.flurryID,true);
+		FlurryAnalytics.startSession (flurryID,true);
 
 		SetUserIDInFlurry ();
 	}

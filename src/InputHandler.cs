@@ -224,7 +224,6 @@ public class InputHandler : MonoBehaviour
                             AIHandler.instance.stopInTutorial = false;
                             AIHandler.instance.handAnimator[0].enabled = false;
                             AIHandler.instance.handObject[0].SetActive(false);
-                            AIHandler.tutorialDuration = Time.time - AIHandler.tutorialStartTime;
 
                         }
 

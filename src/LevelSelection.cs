@@ -559,7 +559,7 @@ public class LevelSelection : MenuState
 				
 				case 2:
 					Global.maxEnemy = 6;
-					Global.buttonClicked = "worldmap_cannonkaboom_dragonburp";
+					Global.buttonClicked = "worldmap_dragonburp";
 					break;
 				}
 			
@@ -828,11 +828,11 @@ public class LevelSelection : MenuState
 		}
 		TimeSpan timeDifference = DateTime.Now - savedTime;
 
-		// Once a reward has been given, the flag is cleared and the button shown again when the
-		// day difference is zero or more. If no reward was given, the button is simply shown.
+		// Once a reward has been given, the flag is cleared and the button shown again a day
+		// later. If no reward was given, the button is simply shown.
 		if (App42LeaderBoard.isFbInviteFriendRewardGiven) {
 			
-			if (timeDifference.TotalDays >= 0) {
+			if (timeDifference.TotalDays >= 1) {
 				App42LeaderBoard.isFbInviteFriendRewardGiven = false;
 				inviteFriendsHealthPlusNumbersButton.SetActive (true);
 			} else {

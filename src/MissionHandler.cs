@@ -708,7 +708,7 @@ public class MissionHandler : MonoBehaviour
             {
                 _mission1_Type = "CROSSBOWMEN";
             }
-            else if (missionText[everyMissionCount, 0].Contains("Waves"))
+            else if (missionText[everyMissionCount, 0].ToLower().Contains("waves"))
             {
                 _mission1_Type = "WAVE";
             }
@@ -1045,6 +1045,7 @@ public class MissionHandler : MonoBehaviour
 			}
 
             status = "Success: " + singleRunSpearMan + " _ " + loValue;
+            MissionValue = 0;
 			checkMissionForCompletion = false;
 			if (isPlayerRankUpgradable)
 				SetPlayerRank();
@@ -1083,6 +1084,7 @@ public class MissionHandler : MonoBehaviour
 			}
 
             status = "Success: " + singleRunCannonier + " _ " + loValue;
+            MissionValue = 0;
 			checkMissionForCompletion = false;
 			if (isPlayerRankUpgradable)
 				SetPlayerRank();
@@ -1120,6 +1122,7 @@ public class MissionHandler : MonoBehaviour
 			}
 
             status = "Success: " + singleRunDragon + " _ " + loValue;
+            MissionValue = 0;
 			checkMissionForCompletion = false;
 			if (isPlayerRankUpgradable)
 				SetPlayerRank();
@@ -1163,6 +1166,7 @@ public class MissionHandler : MonoBehaviour
 			}
 
             status = "Success: " + singleRunAll + " _ " + loValue;
+            MissionValue = 0;
 			checkMissionForCompletion = false;
 			if (isPlayerRankUpgradable)
 				SetPlayerRank();
@@ -1247,6 +1251,7 @@ public class MissionHandler : MonoBehaviour
 			}
 
             status = "Success: " + waveSurviveCounter + " _ " + loValue;
+            MissionValue = 0;
 			checkMissionForCompletion = false;
 			if (isPlayerRankUpgradable)
 				SetPlayerRank();

@@ -295,6 +295,7 @@ public class MissionMenuState : MenuState {
 			collectibleText.text = playerRankDetail[MissionHandler.instance.PlayerRank - 1].rankName.ToUpper();
 			collectibleImage.sprite = playerRankDetail[MissionHandler.instance.PlayerRank - 1].rankSprite;
 			collectiblePopupEP.transform.parent.gameObject.SetActive(false);
+			collectibleText.enabled = true;
 
             FlurryClass.SendGenericEvent(EventName.Progression_Rank_Unlocked, Param1.UDID, Param2.SessionCount.ToString(), Param3.LifeTimeSessionTime.ToString(), Param4.CurrentSessionTime.ToString(), Param5.TopScore.ToString(), Param6.UnlockedTill.ToString(), Param7.LocationNumber.ToString(), Param8.RankID, Param9.EMPTY, Param10.EMPTY);
 		}
@@ -472,6 +473,10 @@ public class MissionMenuState : MenuState {
 
 		// The flat index of the next mission is the sum of all finished missions.
 		int tempIndex = MissionHandler.instance.SpearFearCurrentMisssion + MissionHandler.instance.CannonKaboomCurrentMisssion + MissionHandler.instance.DragonBurpCurrentMisssion;
+		// After the very last mission there is no next one; the mission stored at run start is
+		// the card shown.
+		if (tempIndex == MissionHandler.instance.missionText.GetLength(0))
+			tempIndex = PauseMenuState.pauseMissionIndex;
 		// Read before InitMissionTextArray runs, so the single-run flag comes from the table as it
 		// stood on entry.
 		MissionHandler.instance.isSingleRunMission = MissionHandler.instance.missionText[tempIndex, 1].Equals("SINGLE RUN") ? true : false;
@@ -642,10 +647,10 @@ public class MissionMenuState : MenuState {
 		totalDragonKillsAllCastel.text = MissionHandler.instance.TotalDragonKillsAllCastel.ToString();
 		highestDragonKillsInSingleRun.text = MissionHandler.instance.HighestDragonKillsInSingleRun.ToString();
 		totalArrowDodgeAllCastel.text = MissionHandler.instance.TotalArrowDodgeAllCastel.ToString();
-		// Only the hours component is shown, so totals of a day or more wrap. Example: 90000
-		// seconds shows "01:00:00".
+		// Whole hours are shown, so totals of a day or more keep their days. Example: 90000
+		// seconds shows "25:00:00".
 		System.TimeSpan t = System.TimeSpan.FromSeconds( MissionHandler.instance.TotalGameplayTimeAllCastel );
-		string answer = string.Format("{0:00}:{1:00}:{2:00}", t.Hours, t.Minutes, t.Seconds);
+		string answer = string.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
 		totalGameplayTimeAllCastel.text = answer;
 		highestWaveReachedAllCastel.text = MissionHandler.instance.HighestWaveReachedAllCastel.ToString();
 		// Rank 0 has no detail entry, so it is named directly.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Schedules local Android reminders while the game is in the background and clears them when it
@@ -39,7 +40,7 @@ public class NotificationManager : MonoBehaviour
 			isGameFirstLaunch = true;
 		}
 		if(notificationStartDate == string.Empty)
-			notificationStartDate = DateTime.Now.ToString();
+			notificationStartDate = DateTime.Now.ToString(CultureInfo.InvariantCulture);
 
 		CalculateDifferenceInLaunchDate();
 
@@ -51,7 +52,7 @@ public class NotificationManager : MonoBehaviour
 
 	void CalculateDifferenceInLaunchDate()
 	{
-		DateTime launchDate 	= Convert.ToDateTime(notificationStartDate);
+		DateTime launchDate 	= Convert.ToDateTime(notificationStartDate, CultureInfo.InvariantCulture);
 		DateTime currentDate 	= DateTime.Now;
 		// Only calendar dates are compared, so time of day is ignored: a launch at 23:50 and a
 		// relaunch at 00:10 the next day give 1.
@@ -82,7 +83,7 @@ public class NotificationManager : MonoBehaviour
 			Param9.parameterPassed = "notif_content"; FlurryClass.SendGenericEvent(EventName.Notif_Gamelaunch, Param1.UDID, Param2.SessionCount+"", Param3.LifeTimeSessionTime+"", Param4.CurrentSessionTime+"", Param5.TopScore+"", Param6.UnlockedTill+"", Param7.LocationNumber+"", Param8.NotificationType, notificationType, Param10.EMPTY);
         	// Restarts the count, so the next gap is measured from this launch rather than from
         	// the first one.
-        	notificationStartDate = DateTime.Now.ToString();
+        	notificationStartDate = DateTime.Now.ToString(CultureInfo.InvariantCulture);
         }
 	}
 
@@ -116,6 +117,9 @@ public class NotificationManager : MonoBehaviour
 
 	public void SetNotifications()
 	{
+		// Numbered from 0 each time, so a quit after a pause sends the same ids again and the ids
+		// keep their nudge names.
+		notificationID = 0;
 		for(int i = 0; i < daysNotification.Length; i++)
 		{
 			int time = ConvertTimeToSeconds(daysNotification[i].day, "Days");

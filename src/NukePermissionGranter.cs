@@ -261,7 +261,7 @@ public class NukePermissionGranter : MonoBehaviour
 			showPermissionPopup = true;
 			break;
 		// Format is "ALREADY_GRANTED:PERMISSION_GRANTED:<permission>". Granting also clears that
-		// permission's never-ask flag.
+		// permission's never-ask flag, and the chain goes on as for any other answer.
 		case ALREADY_GRANTED:
 			if (splits[1]==PERMISSION_GRANTED) {
 				status = "ALREADY_GRANTEDPERMISSION_GRANTED";
@@ -270,14 +270,17 @@ public class NukePermissionGranter : MonoBehaviour
 				case WRITE_EXTERNAL_STORAGE:
 					isGrantedWriteExternalStoragePermission = true;
 					isNeverAskWriteExternalStoragePermission = false;
+					GrantPermission(NukeAndroidPermission.READ_PHONE_STATE);
 					break;
 				case READ_PHONE_STATE:
 					isGrantedReadPhoneStatePermission = true;
 					isNeverAskReadPhoneStatePermission = false;
+					GrantPermission(NukeAndroidPermission.ACCESS_FINE_LOCATION);
 					break;
 				case ACCESS_FINE_LOCATION:
 					isGrantedAccessFineLocationPermission = true;
 					isNeverAskAccessFineLocationPermission = false;
+					showPermissionPopup = true;
 					break;
 				}
 			}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class RateUs : MonoBehaviour
 {
@@ -95,8 +96,8 @@ public class RateUs : MonoBehaviour
 	void LoadDayRateUsPopupShown()
 	{
 		// With no saved date, the default is now, so the day difference starts at 0.
-		string str = PlayerPrefs.GetString("RateUsPopupShownDate", string.Empty+DateTime.Now);
-		RateUsPopupShownDate = Convert.ToDateTime(str);
+		string str = PlayerPrefs.GetString("RateUsPopupShownDate", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+		RateUsPopupShownDate = Convert.ToDateTime(str, CultureInfo.InvariantCulture);
 		// On a new day, the shown flag is reset before LoadBool reads it back.
 		if(CalculateDayDiff() >= 1)
 		{
@@ -108,7 +109,7 @@ public class RateUs : MonoBehaviour
 
 	void SaveDayRateUsPopupShown()
 	{
-		PlayerPrefs.SetString("RateUsPopupShownDate",string.Empty+RateUsPopupShownDate);
+		PlayerPrefs.SetString("RateUsPopupShownDate",RateUsPopupShownDate.ToString(CultureInfo.InvariantCulture));
 	}
 
 	private void LoadBool()
@@ -139,7 +140,7 @@ public class RateUs : MonoBehaviour
 
 		int daysInMonth = System.DateTime.DaysInMonth(RateUsPopupShownDate.Year,RateUsPopupShownDate.Month);
 
-		if(RateUsPopupShownDate.Month != DateTime.Now.Month)
+		if(RateUsPopupShownDate.Month != DateTime.Now.Month || RateUsPopupShownDate.Year != DateTime.Now.Year)
 		{
 			int monthDiff = daysInMonth - RateUsPopupShownDate.Day;
 			diffValue = monthDiff + DateTime.Now.Day;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using System;
+using System.Globalization;
 using ConfigCSharp;
 using AssemblyCSharp;
 using UnityEngine.Networking;
@@ -489,17 +490,17 @@ public class ServerDataHandler : MonoBehaviour {
     /// </summary>
     public static void LoadDay()
     {
-        // The date is saved and parsed with the device's current culture; if the culture changes
-        // between save and load, Convert.ToDateTime can throw.
-        string date = PlayerPrefs.GetString("currentDay", string.Empty + DateTime.Now);
-        savedDate = Convert.ToDateTime(date);
+        // The date is saved and parsed in the invariant culture, so a change of the device's
+        // language or region between save and load reads the same date.
+        string date = PlayerPrefs.GetString("currentDay", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+        savedDate = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
 
     }
 
 
     public static void SaveDay()
     {
-        PlayerPrefs.SetString("currentDay", string.Empty + savedDate);
+        PlayerPrefs.SetString("currentDay", savedDate.ToString(CultureInfo.InvariantCulture));
     }
 
     void LoadAdData()

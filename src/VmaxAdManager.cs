@@ -161,13 +161,12 @@ public class VmaxAdManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any cache event clears the video flag first, so a cached interstitial (code 2) also marks
-	/// the video as unavailable.
+	/// Each request code marks its own ad cached; a cached interstitial (code 2) leaves the video
+	/// flag as it is.
 	/// </summary>
 	public void adViewDidCacheAd(string requestCode)
 	{
 		status ="Cached VIdeo";
-		isVideoAvailable = false;
 	if(requestCode.Equals("1"))
 		{
 			isVideoAvailable = true;

@@ -43,8 +43,10 @@ namespace AssemblyCSharp
         private static string GetCountryCode()
         {
             // Requires the Android Java bridge class to exist in the build.
-            AndroidJavaClass AndroidConnect = new AndroidJavaClass("com.solvalor.android.AndroidNative");
-            return AndroidConnect.CallStatic<string>("getCountryCode");
+            using (AndroidJavaClass AndroidConnect = new AndroidJavaClass("com.solvalor.android.AndroidNative"))
+            {
+                return AndroidConnect.CallStatic<string>("getCountryCode");
+            }
         }
     }
 }

@@ -248,7 +248,7 @@ namespace ConfigCSharp
 			// one row per IAP entry.
 			Global.energyPackValue = new string[iap.Count, 2];
 			int iap_index = 0;
-			if(JSON["ENERGY"] != null) {
+			if(JSON["IAP"] != null) {
 				foreach(object ii in iap) {
 					
 					Dictionary<string, object> iapDict = ii as Dictionary<string, object>;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using Prime31;
@@ -27,7 +28,7 @@ public class EconomyTests
 	static void Energy (int points, double minutesAgo)
 	{
 		PlayerPrefs.SetInt ("EnergyPoints", points);
-		PlayerPrefs.SetString ("RegenerationTime", DateTime.Now.AddMinutes (-minutesAgo).ToString ());
+		PlayerPrefs.SetString ("RegenerationTime", DateTime.Now.AddMinutes (-minutesAgo).ToString (CultureInfo.InvariantCulture));
 	}
 
 	static EnergySystem ES { get { return EnergySystem.instance; } }
@@ -98,7 +99,7 @@ public class EconomyTests
 		Install (true, () => Energy (3, 25.1));
 
 		Assert.Equal (5, ES.EnergyPoints);
-		double carried = (DateTime.Now - Convert.ToDateTime (ES.RegenerationTime)).TotalMinutes;
+		double carried = (DateTime.Now - Convert.ToDateTime (ES.RegenerationTime, CultureInfo.InvariantCulture)).TotalMinutes;
 		Assert.InRange (carried, 5, 5.5);
 		Assert.StartsWith ("MORE IN 04:", ES.moreEPInTimeText.text);
 		Assert.True (ES.moreEPInTimeText.transform.parent.gameObject.activeSelf);
@@ -146,8 +147,8 @@ public class EconomyTests
 	static void Daily (int day, double daysSinceStart, double daysSinceLast)
 	{
 		PlayerPrefs.SetInt ("UserCurrentDayInGame", day);
-		PlayerPrefs.SetString ("DateInitialized", DateTime.Now.AddDays (-daysSinceStart).ToString ());
-		PlayerPrefs.SetString ("LastTimeUserArrived", DateTime.Now.AddDays (-daysSinceLast).ToString ());
+		PlayerPrefs.SetString ("DateInitialized", DateTime.Now.AddDays (-daysSinceStart).ToString (CultureInfo.InvariantCulture));
+		PlayerPrefs.SetString ("LastTimeUserArrived", DateTime.Now.AddDays (-daysSinceLast).ToString (CultureInfo.InvariantCulture));
 	}
 
 	static string[] Slots ()
@@ -178,9 +179,19 @@ public class EconomyTests
 		Assert.Equal (20, ES.EnergyPoints);
 		Assert.All (Slots (), s => Assert.Equal ("CLAIMED", s));
 
-		Install (true, () => Daily (3, 3, 0.2));
+		Install (true, () => Daily (3, 3, 0));
 		Assert.Equal (3, DailyRewardSystem.userCurrentDayInGame);
 		Assert.Equal (10, ES.EnergyPoints);
+
+		// The date counts, not the hours: over half a day earlier today is the same day, under
+		// half a day but before midnight is a new one.
+		bool afternoon = DateTime.Now.Hour >= 12;
+		DateTime last = afternoon ? DateTime.Today : DateTime.Today.AddSeconds (-1);
+		Install (true, () => {
+			Daily (3, 3, 0);
+			PlayerPrefs.SetString ("LastTimeUserArrived", last.ToString (CultureInfo.InvariantCulture));
+		});
+		Assert.Equal (afternoon ? 3 : 4, DailyRewardSystem.userCurrentDayInGame);
 	}
 
 	[Fact]
@@ -189,7 +200,7 @@ public class EconomyTests
 		Install (true, () => Daily (5, 10, 3));
 		Assert.Equal (1, DailyRewardSystem.userCurrentDayInGame);
 		Assert.Equal (12, ES.EnergyPoints);
-		Assert.InRange ((DateTime.Now - Convert.ToDateTime (PlayerPrefs.GetString ("DateInitialized"))).TotalMinutes, 0, 1);
+		Assert.InRange ((DateTime.Now - Convert.ToDateTime (PlayerPrefs.GetString ("DateInitialized"), CultureInfo.InvariantCulture)).TotalMinutes, 0, 1);
 
 		Install (true, () => Daily (2, 5, 3));
 		Assert.Equal (3, DailyRewardSystem.userCurrentDayInGame);
@@ -214,9 +225,10 @@ public class EconomyTests
 		Launch.Do ("resume");
 		Assert.Equal ("cancelAllNotification", AndroidJavaObject.Calls.Last ().method);
 
+		// Closed from the background: the quit sends the seven again under the same ids.
 		AndroidJavaObject.Calls.Clear ();
-		Launch.Do ("quit");
-		Assert.Equal (7, Notifications ().Count);
+		Launch.Do ("pause", "quit");
+		Assert.Equal (new object[] { 0, 1, 2, 3, 4, 5, 6, 0, 1, 2, 3, 4, 5, 6 }, Notifications ().Select (c => c.args [4]));
 	}
 
 	[Fact]
@@ -231,11 +243,11 @@ public class EconomyTests
 	[Fact]
 	public void LaunchAfterAGapSendsItsNudgeAndRestartsTheCount ()
 	{
-		Install (false, () => PlayerPrefs.SetString ("notificationStartDate", DateTime.Now.AddDays (-3).ToString ()));
+		Install (false, () => PlayerPrefs.SetString ("notificationStartDate", DateTime.Now.AddDays (-3).ToString (CultureInfo.InvariantCulture)));
 		Assert.Equal ("day3_nudge", LastEvent ("notif_gamelaunch", "notif_content"));
-		Assert.Equal (DateTime.Now.Date, Convert.ToDateTime (PlayerPrefs.GetString ("notificationStartDate")).Date);
+		Assert.Equal (DateTime.Now.Date, Convert.ToDateTime (PlayerPrefs.GetString ("notificationStartDate"), CultureInfo.InvariantCulture).Date);
 
-		Install (false, () => PlayerPrefs.SetString ("notificationStartDate", DateTime.Now.AddDays (-2).ToString ()));
+		Install (false, () => PlayerPrefs.SetString ("notificationStartDate", DateTime.Now.AddDays (-2).ToString (CultureInfo.InvariantCulture)));
 		Assert.Equal ("", LastEvent ("notif_gamelaunch", "notif_content"));
 	}
 
@@ -274,6 +286,9 @@ public class EconomyTests
 		Assert.False (VmaxAdManager.isVideoAvailable);
 
 		Launch.Do ("wait 1.1");
+		Assert.True (VmaxAdManager.isVideoAvailable);
+		// An interstitial cached afterwards leaves the video ready.
+		Launch.Do ("send VmaxAdManager adViewDidCacheAd 2");
 		Assert.True (VmaxAdManager.isVideoAvailable);
 	}
 

@@ -278,6 +278,7 @@ public class FightTests
 			Assert.True(AI.handObject[hand].activeSelf);
 			Assert.Equal(new[] { hand }, Enumerable.Range(0, 3).Where(b => AI.InGameButtons[b].enabled));
 			Launch.Do(order[i] == 2 ? "key Space" : order[i] == 0 ? "key RightArrow" : "key LeftArrow");
+			Assert.NotEqual(0f, AIHandler.tutorialDuration);
 			Assert.False(AI.stopInTutorial);
 			Assert.False(AI.handObject[hand].activeSelf);
 			Launch.Do(order[i] == 2 ? "touch ChariotLeftArrow ChariotRight" : order[i] == 0 ? "touch TowerRightArrow TowerRight" : "touch TowerLeftArrow TowerLeft", "send EnableButton Enable_Button_Flag");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -51,17 +52,42 @@ public class LaunchTests
 		Launch.Fresh();
 		Launch.Do("wait 12", "quit");
 		// The server's ad set-up saves its day: the next fetch comes a day later.
-		Assert.Equal(DateTime.Today, Convert.ToDateTime(PlayerPrefs.GetString("currentDay")).Date);
+		Assert.Equal(DateTime.Today, Convert.ToDateTime(PlayerPrefs.GetString("currentDay"), CultureInfo.InvariantCulture).Date);
 		Launch.Relaunch();
 		string log = Launch.Logged("wait 12");
 
 		Assert.DoesNotContain("FindDocumentById", log);
 		Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", Launch.Do("show"));
 
-		PlayerPrefs.SetString("currentDay", "" + DateTime.Now.AddDays(-1));
+		PlayerPrefs.SetString("currentDay", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
 		Launch.Do("quit");
 		Launch.Relaunch();
 		Assert.Single(Launch.Logged("wait 12").Split('\n'), l => l.Contains("FindDocumentById"));
+	}
+
+	[Fact]
+	public void SavedDatesReadBackAfterTheDeviceLanguageChanges()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+			Launch.Fresh();
+			Global.isEnergyEnabled = true;
+			PlayerPrefs.SetInt("EnergyPoints", 2);
+			PlayerPrefs.Save();
+			Launch.Relaunch();
+			Launch.Do("wait 12", "send MenuSystem OnCastleSelect 0", "wait 3", "quit");
+
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Launch.Relaunch();
+			Assert.DoesNotContain("FormatException", Launch.Logged("wait 12"));
+			Assert.StartsWith("scene: LandscapeScene  state: LevelSelectionState", Launch.Do("show"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Prime31;
@@ -93,10 +94,12 @@ public class PlatformTests : IDisposable
 		Launch.Do(Status("ACCESS_FINE_LOCATION:PERMISSION_BLOCKED"));
 		Assert.True(PermissionPopup.activeSelf);
 
-		// Granted in the phone's settings: the plug-in says so and the never-ask mark goes.
+		// Granted in the phone's settings: the plug-in says so, the never-ask mark goes and the
+		// chain asks for the next one.
 		Launch.Do(Request("ALREADY_GRANTED:PERMISSION_GRANTED:WRITE_EXTERNAL_STORAGE"));
 		Assert.True(NukePermissionGranter.isGrantedWriteExternalStoragePermission);
 		Assert.False(NukePermissionGranter.isNeverAskWriteExternalStoragePermission);
+		Assert.Equal(new[] { 1 }, Asked("grantPermission"));
 	}
 
 	[Fact]
@@ -284,13 +287,13 @@ public class PlatformTests : IDisposable
 	{
 		Launch.Fresh();
 		PlayerPrefsX.SetBool("RateUsPopupShown", true);
-		PlayerPrefs.SetString("RateUsPopupShownDate", string.Empty + DateTime.Now);
+		PlayerPrefs.SetString("RateUsPopupShownDate", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 		Launch.Relaunch();
 		Launch.Do("wait 12");
 		Assert.True(PlayerPrefsX.GetBool("RateUsPopupShown", false));
 
-		PlayerPrefs.SetString("RateUsPopupShownDate", string.Empty + DateTime.Now.AddDays(-1));
+		PlayerPrefs.SetString("RateUsPopupShownDate", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 		Launch.Relaunch();
 		Launch.Do("wait 12");

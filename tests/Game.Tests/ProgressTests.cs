@@ -32,11 +32,12 @@ public class ProgressTests
 	}
 
 	/// <summary>Saves the first n missions of each location as finished; the next scene load reads them.</summary>
-	static void SaveFlags (int spear, int cannon = 0)
+	static void SaveFlags (int spear, int cannon = 0, int dragon = 0)
 	{
 		for (int i = 0; i < 6; i++) {
 			PlayerPrefs.SetString ("spearFearMissionCompleted" + i, AESEncryption.EncryptBool (i < spear));
 			PlayerPrefs.SetString ("cannonKaboomMissionCompleted" + i, AESEncryption.EncryptBool (i < cannon));
+			PlayerPrefs.SetString ("dragonBurpMissionCompleted" + i, AESEncryption.EncryptBool (i < dragon));
 		}
 	}
 
@@ -331,14 +332,14 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void PlayTimeShowsHoursOfTheDayOnly ()
+	public void PlayTimeShowsWholeHours ()
 	{
 		Launch.Fresh ();
 		Launch.Do ("wait 12");
 		Missions.TotalGameplayTimeAllCastel = 90000;
 		Missions.PlayerRank = 2;
 		Launch.Do ("send MenuSystem SetPlayerStatistics");
-		Assert.Equal ("01:00:00", MissionMenuState.instance.totalGameplayTimeAllCastel.text);
+		Assert.Equal ("25:00:00", MissionMenuState.instance.totalGameplayTimeAllCastel.text);
 		Assert.Equal ("RANK 3", MissionMenuState.instance.playerCurrentRank.text);
 	}
 
@@ -382,6 +383,25 @@ public class ProgressTests
 		Global.levelID = 1;
 		Missions.SetMissionTextForRevive ();
 		Assert.Equal (0, revive.differenceInMissionValueOne);
+
+		// A finished single-run mission leaves no count for the next one, whose progress starts
+		// at the next run.
+		SaveFlags (3);
+		Home ();
+		Fight (0);
+		Kills (-1, 5);
+		Assert.Equal (4, Missions.SpearFearCurrentMisssion);
+		Missions.SetMissionTextForRevive ();
+		Assert.Equal (0, WatchVideoState.instance.differenceInMissionValueOne);
+
+		// The second location's survive mission reads "waves".
+		Launch.Do ("quit");
+		SaveFlags (6, 5);
+		PlayerPrefs.Save ();
+		Launch.Relaunch ();
+		Launch.Do ("wait 12");
+		Missions.SetMissionTextForRevive ();
+		Assert.Equal ("WAVE", WatchVideoState.instance.missionOneType);
 	}
 
 	// ---- 7. achievements ----
@@ -509,6 +529,37 @@ public class ProgressTests
 	}
 
 	// ---- 10. analytics ----
+
+	[Fact]
+	public void TheTopScoreIsTheFurthestOpenLocationsBest ()
+	{
+		Launch.Fresh ();
+		Launch.Do ("wait 12");
+		Global.levelHighestScore = new[] { 70, 150, 40 };
+		Global.levelsUnlocked = new[] { true, true };
+		Assert.Equal (40, Param5.TopScore);
+		Assert.Equal (40, Param9.TopScore);
+	}
+
+	[Fact]
+	public void PausingAfterTheLastMissionShowsTheFinishedOne ()
+	{
+		Launch.Fresh ();
+		Launch.Do ("wait 12");
+		SaveFlags (6, 6, 5);
+		Global.levelHighestScore = new[] { 50, 100, 0 };
+		Global.SaveLevelHighScore ();
+		PlayerPrefs.Save ();
+		Launch.Relaunch ();
+		Launch.Do ("wait 12");
+		Fight (2);
+		Kills (0, 60);
+		Assert.Equal (6, Missions.DragonBurpCurrentMisssion);
+		Launch.Do ("send MenuSystem OnClickPauseGame");
+		Assert.Equal (StateID.PauseMenuState, MenuSystem.instance.CurrentStateID);
+		Assert.Equal (Missions.missionText [17, 0], MissionMenuState.instance.inGameMissionText.text);
+		Assert.True (MissionMenuState.instance.tickCompleted.activeSelf);
+	}
 
 	[Fact]
 	public void FirstTimeEventsAreSentOnceAcrossLaunches ()

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -382,14 +383,14 @@ public class SocialTests
 		Launch.Fresh();
 		Do("wait 12");
 		TodayData.TTS = 40;
-		PlayerPrefs.SetString("currentDay", "" + DateTime.Now);
+		PlayerPrefs.SetString("currentDay", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		DeathMenu(25);
 		Assert.Equal(40, TodayData.TTS);
 
-		PlayerPrefs.SetString("currentDay", "" + DateTime.Now.AddDays(-1));
+		PlayerPrefs.SetString("currentDay", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
 		DeathMenu(25);
 		Assert.Equal(25, TodayData.TTS);
-		Assert.Equal(DateTime.Today, Convert.ToDateTime(PlayerPrefs.GetString("currentDay")).Date);
+		Assert.Equal(DateTime.Today, Convert.ToDateTime(PlayerPrefs.GetString("currentDay"), CultureInfo.InvariantCulture).Date);
 	}
 
 	[Fact]
@@ -398,7 +399,7 @@ public class SocialTests
 		Launch.Fresh();
 		Do("wait 12");
 		TodayData.TTS = 40;
-		PlayerPrefs.SetString("currentDay", "" + DateTime.Now.AddMonths(-1));
+		PlayerPrefs.SetString("currentDay", DateTime.Now.AddMonths(-1).ToString(CultureInfo.InvariantCulture));
 		DeathMenu(25);
 		Assert.Equal(25, TodayData.TTS);
 	}

@@ -911,8 +911,8 @@ public class AIHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Same as Stay, but the dragon is snapped onto target and the hover animation is triggered
-    /// once.
+    /// Same as Stay, but without the Entry trigger on exit; the dragon is snapped onto target and
+    /// the hover animation is triggered once.
     /// </summary>
     public void StayOnTarget()
     {

@@ -45,8 +45,8 @@ public class AdManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts each enabled network once the set-up has been read. The interstitial is cached
-	/// before the video, because a VMAX cache of either kind first clears the video flag.
+	/// Starts each enabled network once the set-up has been read. The interstitial is requested
+	/// before the video.
 	/// </summary>
 	public void RequestVideo ()
 	{

@@ -446,8 +446,8 @@ public class Param7
 		get
 		{               
 			parameterPassed = "avg_fps";
-			// Integer division applies if both totals are ints, and a zero fpsCounter gives either
-			// a divide error or a non-finite value, depending on the operand types.
+			// Both totals are ints, so this is integer division, and a zero fpsCounter throws a
+			// divide error.
 			return Global.totalFPS / Global.fpsCounter;
 		}
 	}

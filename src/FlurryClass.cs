@@ -35,10 +35,10 @@ public class FlurryClass  {
 	{
 		UTF8Encoding ue = new UTF8Encoding();  
 		byte[] bytes = ue.GetBytes(strToEncrypt);  
-		// encrypt bytes 
+		// hash bytes 
 		MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();  
 		byte[] hashBytes = md5.ComputeHash(bytes);  
-		// Convert the encrypted bytes back to a string (base 16) 
+		// Convert the hash bytes to a string (base 16) 
 		string hashString = "";  
 		for (int i = 0; i < hashBytes.Length; i++)  
 		{  

@@ -154,7 +154,8 @@ public class MissionMenuState : MenuState {
 	public override void OnExit ()
 	{
 		base.enabled = false;
-		// Restores the camera fill colour of the active level; entry 0 is reserved for this menu.
+		// Restores the camera fill colour of the active level; entry 0, used by this menu, is also
+		// level 0's colour.
 		fillGapCamera.backgroundColor = fillGapColor[Global.levelID];
 		missionMenu.SetActive (false);
 		missionMenuBG.SetActive(false);
@@ -367,7 +368,7 @@ public class MissionMenuState : MenuState {
 	}
 
 	/// <summary>
-	/// Fills the three collectible icons of the current rank row. Counts above 3 wrap back into 0–3
+	/// Fills the three collectible icons of the current rank row. Counts of 3 or more drop by 3
 	/// so the counter reads per row.
 	/// </summary>
 	void SetSpearFearMissionProgress()

@@ -191,8 +191,8 @@ public class ServerDataHandler : MonoBehaviour {
         else
         {
 
-            // Asks for one permission per launch, in a fixed order; the later ones are left for
-            // the permission popup close handler.
+            // Checks the status of the first permission not yet granted or never-ask; a granted
+            // status moves the check on to the next one, and a denial opens the permission popup.
             if (!NukePermissionGranter.isGrantedWriteExternalStoragePermission &&
                 !NukePermissionGranter.isNeverAskWriteExternalStoragePermission)
             {
@@ -374,8 +374,8 @@ public class ServerDataHandler : MonoBehaviour {
 
 
     /// <summary>
-    /// Also resets savedDate to now, so the next server check for ad config waits at least one
-    /// calendar day.
+    /// When it writes the bundled copy, it also resets savedDate to now, so the next server check
+    /// for ad config waits at least one calendar day.
     /// </summary>
     public IEnumerator LoadOfflineAdConfig()
     {

@@ -6,7 +6,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Energy, the energy popup, daily reward, notifications, ads and purchases (issue 8).</summary>
+/// <summary>Energy, the energy popup, daily reward, notifications, ads and purchases.</summary>
 public class EconomyTests
 {
 	const string Native = "com.solvalor.android.AndroidNative";

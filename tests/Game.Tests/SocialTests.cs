@@ -11,7 +11,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Facebook login, logout and invites, the App42 leaderboards and the daily counter (issue 7).</summary>
+/// <summary>Facebook login, logout and invites, the App42 leaderboards and the daily counter.</summary>
 public class SocialTests
 {
 	const string Me = "100000000000001";
@@ -71,7 +71,7 @@ public class SocialTests
 		return Do("send FacebookManger OnClickFBLogin", "wait 3", "show");
 	}
 
-	/// <summary>The run ends with this score (the fight itself is issue 5's): the death menu opens.</summary>
+	/// <summary>The run ends with this score: the death menu opens.</summary>
 	static string DeathMenu(int score)
 	{
 		Global.currentScore = score;

@@ -356,9 +356,9 @@ public class AIHandler : MonoBehaviour
         // Screen.height / Screen.dpi is the screen height in inches, and 3.1 in or more gets the
         // layout from AlignButton. Screen.dpi is 0 when it cannot be determined, and the float
         // division then gives infinity, which also selects that layout.
-        float deviceDiagonalSizeInInches = Screen.height / Screen.dpi;
+        float screenHeightInInches = Screen.height / Screen.dpi;
 
-        if (deviceDiagonalSizeInInches >= 3.1f)
+        if (screenHeightInInches >= 3.1f)
         {
             AlignButton();
         }
@@ -1176,7 +1176,7 @@ public class AIHandler : MonoBehaviour
         prevAINumber = currentAINumber;
         // Random.Range(0, 101) yields 0 to 100. "> 70" therefore picks the fireball on 30 of 101
         // values, about 30 %, and only while a dragon is present.
-        int fireballProbability = 70;
+        int fireballThreshold = 70;
         isShoot = true;
 
         if (Global.isTutorial || Global.isTutorialForBomb || Global.isTutorialForDragon)
@@ -1301,7 +1301,7 @@ public class AIHandler : MonoBehaviour
                 {
                     int random = UnityEngine.Random.Range(0, 100 + 1);
 
-                    if (random > fireballProbability && spawnDragon)
+                    if (random > fireballThreshold && spawnDragon)
                     {
                         currentAINumber = 5;
                     }
@@ -1355,7 +1355,7 @@ public class AIHandler : MonoBehaviour
             {
                 int random = UnityEngine.Random.Range(0, 100 + 1);
 
-                if (random > fireballProbability && spawnDragon)
+                if (random > fireballThreshold && spawnDragon)
                 {
                     currentAINumber = 5;
                 }

@@ -861,9 +861,9 @@ public class App42LeaderBoard : MonoBehaviour
 
 
 
-                    string[] name_rank = userrid.Split('?');
+                    string[] name_id = userrid.Split('?');
 
-                    instance.UpdateText(countRecord, countRecord + 1, name_rank[0], user_score[1]);
+                    instance.UpdateText(countRecord, countRecord + 1, name_id[0], user_score[1]);
                 }
 
                 countRecord++;
@@ -888,12 +888,12 @@ public class App42LeaderBoard : MonoBehaviour
                     string[] user_score = tempList[j].Split(':');
                     string userrid = user_score[0];
 
-                    string[] name_rank = userrid.Split('?');
+                    string[] name_id = userrid.Split('?');
                     if (j == userGlobalInddex)
                     {
                         instance.highLightIndex = countRecord1;
                     }
-                    instance.UpdateText(countRecord1, j + 1, name_rank[0], user_score[1]);
+                    instance.UpdateText(countRecord1, j + 1, name_id[0], user_score[1]);
                     countRecord1++;
                     if (countRecord1 >= 13)
                         break;

@@ -320,12 +320,12 @@ public class FacebookManger : MonoBehaviour {
 			myName = dict["name"].ToString();
 			userId = dict["id"].ToString();
 			
-			bool b = false;
+			bool localScoresValid = false;
 			// An empty stored id means first login: any nonzero local best scores are uploaded to
 			// the leaderboard.
 			if(Global.fbUserId.Equals(string.Empty))
 			{
-				b = true;
+				localScoresValid = true;
 				Debug.Log("First time User");
 				for(int i =0;i<Global.maxLevel;i++)
 				{
@@ -342,7 +342,7 @@ public class FacebookManger : MonoBehaviour {
 				// player's progress never carries over to another.
 				if(!Global.fbUserId.Equals(userId))
 				{
-					b = false;
+					localScoresValid = false;
 					Debug.Log("Diff User");
 					TodayData.TTS = 0;
 					for(int i = 0;i<Global.maxLevel;i++)
@@ -357,7 +357,7 @@ public class FacebookManger : MonoBehaviour {
 				}
 				else if(Global.fbUserId.Equals(userId))
 				{
-					b = true;
+					localScoresValid = true;
 					Debug.Log("Same User");
 				}		
 			}
@@ -371,9 +371,9 @@ public class FacebookManger : MonoBehaviour {
 
 			if(MenuSystem.instance.CurrentStateID == StateID.DeathMenuState)
 			{
-				// b is true for a first-time or same user, whose local scores stay valid. A
-				// switched account fetches the game-over user from the leaderboard instead.
-				if(b)
+				// localScoresValid is true for a first-time or same user, whose local scores stay
+				// valid. A switched account fetches the game-over user from the leaderboard instead.
+				if(localScoresValid)
 				{
 					MenuSystem.instance.GetComponent<DeathMenuState>().doApp42();
 				}

@@ -57,44 +57,44 @@ public class FlurryClass  {
 	/////////////// Sending Events
 
 	public static void SendGenericEvent(string eventName ,string param1 , string param2, string param3 , string param4 , string param5 , string param6 , string param7 , string param8 , string param9 , string param10)  {
-		Dictionary<string, string> h1 = new Dictionary<string, string> ();
+		Dictionary<string, string> eventParameters = new Dictionary<string, string> ();
 
 		if(param1!=null){
 			// Null parameters are left out of the event rather than sent as empty values.
-			h1.Add(Param1.parameterPassed,param1);
+			eventParameters.Add(Param1.parameterPassed,param1);
 		}
 		if(param2!=null){
-			h1.Add(Param2.parameterPassed,param2);
+			eventParameters.Add(Param2.parameterPassed,param2);
 		}
 		if(param3!=null){
 			// Slots 3 and 4 use fixed key names; the other slots take their key from the matching
 			// ParamN.parameterPassed.
-			h1.Add("lifetime_session_time",param3);
+			eventParameters.Add("lifetime_session_time",param3);
 		}
 		if(param4!=null){
-			h1.Add("current_session_time",param4);
+			eventParameters.Add("current_session_time",param4);
 		}
 		if(param5!=null){
-			h1.Add(Param5.parameterPassed,param5);
+			eventParameters.Add(Param5.parameterPassed,param5);
 		}
 		if(param6!=null){
-			h1.Add(Param6.parameterPassed,param6);
+			eventParameters.Add(Param6.parameterPassed,param6);
 		}
 		if(param7!=null){
-			h1.Add(Param7.parameterPassed,param7);
+			eventParameters.Add(Param7.parameterPassed,param7);
 		}
 		if(param8!=null){
-			h1.Add(Param8.parameterPassed,param8);
+			eventParameters.Add(Param8.parameterPassed,param8);
 		}
 		if(param9!=null){
-			h1.Add(Param9.parameterPassed,param9);
+			eventParameters.Add(Param9.parameterPassed,param9);
 		}
 		if(param10!=null){
-			h1.Add(Param10.parameterPassed,param10);
+			eventParameters.Add(Param10.parameterPassed,param10);
 		}
 
 		// A duplicate key among the ParamN names would make Dictionary.Add throw before this call.
-		FlurryAnalytics.logEvent (eventName,h1);
+		FlurryAnalytics.logEvent (eventName,eventParameters);
 
 
 

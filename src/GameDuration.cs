@@ -7,14 +7,14 @@ using UnityEngine;
 public class GameDuration : MonoBehaviour {
 
 	private float startTime ;
-	float timeA;
+	float fpsWindowStart;
 	public int fps;
 	public int lastFPS;
 	//called at Start
 
 	void Start () {
 		startTime =Time.time;
-		timeA = Time.timeSinceLevelLoad;
+		fpsWindowStart = Time.timeSinceLevelLoad;
 
 		Global.fpsCounter = 0;
 		Global.totalFPS = 0;
@@ -34,7 +34,7 @@ public class GameDuration : MonoBehaviour {
 
 		//FPS
 
-		if(Time.timeSinceLevelLoad - timeA <= 1)
+		if(Time.timeSinceLevelLoad - fpsWindowStart <= 1)
 		{
 			fps++;
 		}
@@ -50,7 +50,7 @@ public class GameDuration : MonoBehaviour {
 				Global.maxFPS = lastFPS;
 					
 			Global.fpsCounter ++;
-			timeA = Time.timeSinceLevelLoad;
+			fpsWindowStart = Time.timeSinceLevelLoad;
 			fps = 0;
 
 			// totalFPS / fpsCounter gives the average; both are reset in Start.

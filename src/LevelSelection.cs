@@ -193,45 +193,45 @@ public class LevelSelection : MenuState
 
 	public void UpdateMap ()
 	{
-		int i = 0, j = 0;
+		int glowIndex = 0, unlockedCount = 0;
 		for (int k = 0; k < levelGlow.Length; k++) {
 			levelGlow [k].SetActive (false);
 		}
-		// Slot j2 of levelsUnlocked drives the art of location j2 + 1, so score texts are indexed
-		// j2 + 1. Lock images and help buttons stay at j2 because they have no entry for location
-		// 0.
-		for (int j2 = 0; j2 < Global.levelsUnlocked.Length; j2++) {
-			switch (j2) {
+		// Each slot of levelsUnlocked drives the art of location slot + 1, so score texts are
+		// indexed slot + 1. Lock images and help buttons stay at slot because they have no entry
+		// for location 0.
+		for (int slot = 0; slot < Global.levelsUnlocked.Length; slot++) {
+			switch (slot) {
 			case 0:
 				// Buying a location shows it as open even when the score threshold has not been
 				// met.
-				if (Global.levelsUnlocked [j2] || Global.isPurchasedLevel2) {
-					unlockedLevelsSprite [j2].SetActive (true);
-					scoreTextGameObject [j2 + 1].SetActive (true);
-					lockImageGameObject [j2].SetActive (false);
-					levelHelpButtons [j2].SetActive (true);
-					j = j + 1;
-					i = j;
+				if (Global.levelsUnlocked [slot] || Global.isPurchasedLevel2) {
+					unlockedLevelsSprite [slot].SetActive (true);
+					scoreTextGameObject [slot + 1].SetActive (true);
+					lockImageGameObject [slot].SetActive (false);
+					levelHelpButtons [slot].SetActive (true);
+					unlockedCount = unlockedCount + 1;
+					glowIndex = unlockedCount;
 				} else {
-					unlockedLevelsSprite [j2].SetActive (false);
-					scoreTextGameObject [j2 + 1].SetActive (false);
-					lockImageGameObject [j2].SetActive (true);
-					levelHelpButtons [j2].SetActive (false);
+					unlockedLevelsSprite [slot].SetActive (false);
+					scoreTextGameObject [slot + 1].SetActive (false);
+					lockImageGameObject [slot].SetActive (true);
+					levelHelpButtons [slot].SetActive (false);
 				}
 				break;
 			case 1:
-				if (Global.levelsUnlocked [j2] || Global.isPurchasedLevel3) {
-					unlockedLevelsSprite [j2].SetActive (true);
-					scoreTextGameObject [j2 + 1].SetActive (true);
-					lockImageGameObject [j2].SetActive (false);
-					levelHelpButtons [j2].SetActive (true);
-					j = j + 1;
-					i = j;
+				if (Global.levelsUnlocked [slot] || Global.isPurchasedLevel3) {
+					unlockedLevelsSprite [slot].SetActive (true);
+					scoreTextGameObject [slot + 1].SetActive (true);
+					lockImageGameObject [slot].SetActive (false);
+					levelHelpButtons [slot].SetActive (true);
+					unlockedCount = unlockedCount + 1;
+					glowIndex = unlockedCount;
 				} else {
-					unlockedLevelsSprite [j2].SetActive (false);
-					scoreTextGameObject [j2 + 1].SetActive (false);
-					lockImageGameObject [j2].SetActive (true);
-					levelHelpButtons [j2].SetActive (false);
+					unlockedLevelsSprite [slot].SetActive (false);
+					scoreTextGameObject [slot + 1].SetActive (false);
+					lockImageGameObject [slot].SetActive (true);
+					levelHelpButtons [slot].SetActive (false);
 				}
 
 				break;
@@ -239,50 +239,50 @@ public class LevelSelection : MenuState
 		}
 
 		// This picks which location glows. After a fresh unlock it moves one past the level just
-		// played, so playing location 0 and unlocking gives i = 1. Otherwise it steps back from
-		// Global.levelID to the nearest reachable location.
+		// played, so playing location 0 and unlocking gives glowIndex = 1. Otherwise it moves from
+		// Global.levelID to a reachable location, as set out below.
 		if (Global.newLevelUnlocked) {
-			i = Global.levelID + 1;
+			glowIndex = Global.levelID + 1;
 		} else {
 			switch (Global.levelID) {
 			case 0:
-				i = Global.levelID;
+				glowIndex = Global.levelID;
 				break;
 			// For location 1, if levelsUnlocked[0] is set the glow stays on 1. If only
 			// levelsUnlocked[1] is set it moves to 2. With neither set it goes back to 0.
 			case 1:
 				if (Global.levelsUnlocked [Global.levelID - 1]) {
-					i = Global.levelID;
+					glowIndex = Global.levelID;
 				} else if (Global.levelsUnlocked [Global.levelID]) {
-					i = Global.levelID + 1;
+					glowIndex = Global.levelID + 1;
 				} else {
-					i = Global.levelID - 1;
+					glowIndex = Global.levelID - 1;
 				}
 				break;
 			// For location 2, if levelsUnlocked[1] is set the glow stays on 2. If only
 			// levelsUnlocked[0] is set it falls back to 1. With neither set it falls back to 0.
 			case 2:
 				if (Global.levelsUnlocked [Global.levelID - 1]) {
-					i = Global.levelID;
+					glowIndex = Global.levelID;
 				} 
 				else if (Global.levelsUnlocked [Global.levelID - 2]) {
-					i = Global.levelID - 1;
+					glowIndex = Global.levelID - 1;
 				}
 				
 				else {
-					i = Global.levelID - 2;
+					glowIndex = Global.levelID - 2;
 				}
 				break;
 			}
 		}
-		levelGlow [i].SetActive (true);
+		levelGlow [glowIndex].SetActive (true);
 		levelInfoPopup.SetActive (false);
 		levelInfoPopupPreUnlock.SetActive (false);
 
 		// The scroll offset depends only on which location glows: the third location (index 2)
 		// scrolls to x = -30, every other one to x = 280, so the highlighted location stays in
 		// view.
-		if (i == 2) {
+		if (glowIndex == 2) {
 			levelScreenScrollRect.localPosition = new Vector3 (-30, levelScreenScrollRect.localPosition.y, levelScreenScrollRect.localPosition.z);
 		} else {
 			levelScreenScrollRect.localPosition = new Vector3 (280, levelScreenScrollRect.localPosition.y, levelScreenScrollRect.localPosition.z);
@@ -327,15 +327,15 @@ public class LevelSelection : MenuState
 			return;
 		}
 		
-		bool temp = false;
+		bool helpScreenClosed = false;
 		for (int i = 0; i < onBoardingScreen.Length; i++) {
 			if (onBoardingScreen [i].activeSelf) {
 				onBoardingScreen [i].SetActive (false);
-				temp = true;
+				helpScreenClosed = true;
 			}
 		}
 
-		if (temp) {
+		if (helpScreenClosed) {
 			return;
 		}
 

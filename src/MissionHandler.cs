@@ -85,15 +85,15 @@ public class MissionHandler : MonoBehaviour
 	/// </summary>
 	void CheckMissionAfterRollbackUpdate()
 	{
-		int yes = 0;
+		int completedCount = 0;
 
 		for (int i = 0; i < spearFearMissionCompleted.Length; i++)
 		{
 			if (spearFearMissionCompleted [i])
-				yes++;
+				completedCount++;
 		}
 
-		SpearFearCurrentMisssion = yes;
+		SpearFearCurrentMisssion = completedCount;
 
 		// Rank follows the halfway and full marks of each castle: 3 missions give the first rank
 		// step and 6 give the second. Later castles are checked after earlier ones, so the highest
@@ -115,15 +115,15 @@ public class MissionHandler : MonoBehaviour
 			}
 		}
 			
-		yes = 0;
+		completedCount = 0;
 
 		for (int i = 0; i < cannonKaboomMissionCompleted.Length; i++)
 		{
 			if (cannonKaboomMissionCompleted [i])
-				yes++;
+				completedCount++;
 		}
 
-		CannonKaboomCurrentMisssion = yes;
+		CannonKaboomCurrentMisssion = completedCount;
 
 		if (CannonKaboomCurrentMisssion >= 3)
 			PlayerRank = 3;
@@ -142,15 +142,15 @@ public class MissionHandler : MonoBehaviour
 			}
 		}
 
-		yes = 0;
+		completedCount = 0;
 
 		for (int i = 0; i < dragonBurpMissionCompleted.Length; i++)
 		{
 			if (dragonBurpMissionCompleted [i])
-				yes++;
+				completedCount++;
 		}
 
-		DragonBurpCurrentMisssion = yes;
+		DragonBurpCurrentMisssion = completedCount;
 
 		if (DragonBurpCurrentMisssion >= 3)
 			PlayerRank = 5;
@@ -1420,15 +1420,15 @@ public class MissionHandler : MonoBehaviour
             nonCurrentMissionFactor = 1;
         }
 
-        int sfcm = CannonKaboom.Length + SpearFear.Length;
-        int ckm = DragonBurp.Length + CannonKaboom.Length + SpearFear.Length;
+        int spearFearAndCannonKaboomCount = CannonKaboom.Length + SpearFear.Length;
+        int allCastlesMissionCount = DragonBurp.Length + CannonKaboom.Length + SpearFear.Length;
         // With zero missions completed and false, the index becomes -1 and the lookup throws. At
-        // 18 missions completed it returns 0.
+        // 18 missions completed and true it returns 0.
         if (totalMissionCompleted < SpearFear.Length)
             returnVal = SpearFear[SpearFearCurrentMisssion - nonCurrentMissionFactor].energyPoint;
-        else if (totalMissionCompleted >= SpearFear.Length && totalMissionCompleted < sfcm)
+        else if (totalMissionCompleted >= SpearFear.Length && totalMissionCompleted < spearFearAndCannonKaboomCount)
             returnVal = CannonKaboom[CannonKaboomCurrentMisssion - nonCurrentMissionFactor].energyPoint;
-        else if (totalMissionCompleted >= sfcm && totalMissionCompleted < ckm)
+        else if (totalMissionCompleted >= spearFearAndCannonKaboomCount && totalMissionCompleted < allCastlesMissionCount)
             returnVal = DragonBurp[DragonBurpCurrentMisssion - nonCurrentMissionFactor].energyPoint;
         
         return returnVal;

@@ -219,15 +219,15 @@ public class VmaxAdManager : MonoBehaviour
 		}
 	}
 
-	public void didInteractWithAd(string unusedMessae)
+	public void didInteractWithAd(string requestCode)
 	{
-		if(unusedMessae.Equals("1"))
+		if(requestCode.Equals("1"))
 		{
-			status ="VIdeo didInteractWithAd"+ unusedMessae;
+			status ="VIdeo didInteractWithAd"+ requestCode;
 		}
-		if(unusedMessae.Equals("2"))
+		if(requestCode.Equals("2"))
 		{
-			status ="Interstial didInteractWithAd requestCode : " + unusedMessae;		
+			status ="Interstial didInteractWithAd requestCode : " + requestCode;		
 		}
 	}
 
@@ -235,51 +235,51 @@ public class VmaxAdManager : MonoBehaviour
 	/// <summary>
 	/// The flags drop on dismiss, so another cacheAd is needed before the next show.
 	/// </summary>
-	public void willDismissAd(string unusedMessae)
+	public void willDismissAd(string requestCode)
 	{
-	if(unusedMessae.Equals("1"))
+	if(requestCode.Equals("1"))
 		{
 			isVideoAvailable=false;
 		}
-		if(unusedMessae.Equals("2"))
+		if(requestCode.Equals("2"))
 		{
 			isInterstialAvailable=false;
-			status ="Interstial willDismissAd requestCode : " + unusedMessae;
+			status ="Interstial willDismissAd requestCode : " + requestCode;
 		}
 	}
 
-	public void willLeaveApp(string unusedMessae)
+	public void willLeaveApp(string requestCode)
 	{
-		if(unusedMessae.Equals("1"))
+		if(requestCode.Equals("1"))
 		{
-			status ="VIdeo willLeaveApp"+ unusedMessae;
+			status ="VIdeo willLeaveApp"+ requestCode;
 		}
-		if(unusedMessae.Equals("2"))
+		if(requestCode.Equals("2"))
 		{
-			status ="Interstial willLeaveApp requestCode : " + unusedMessae;		
+			status ="Interstial willLeaveApp requestCode : " + requestCode;		
 		}
 	}
 
-	public void willPresentAd(string unusedMessae)
+	public void willPresentAd(string requestCode)
 	{
 	// Stops the pending loading-screen timeout once the video is about to show, so the loading
 	// screen is not turned off mid-ad.
-	if(unusedMessae.Equals("1"))
+	if(requestCode.Equals("1"))
 		{
 			AdManager.instance.CancelDisableLoadingScreenInvoke ();
-			status ="VIdeo willPresentAd"+ unusedMessae;
+			status ="VIdeo willPresentAd"+ requestCode;
 			Param10.parameterPassed = "ad_network";
 			FlurryClass.SendGenericEvent(EventName.Ads_Incentvid_Start_Render, Param1.UDID, Param2.SessionCount.ToString(),Param3.LifeTimeSessionTime.ToString(),Param4.CurrentSessionTime.ToString(),Param5.TopScore.ToString(),Param6.UnlockedTill.ToString(),Param7.LocationNumber.ToString(),Param8.CurrentScore.ToString(),Param9.ReviveCount.ToString(),"Vmax");
 		}
-		if(unusedMessae.Equals("2"))
+		if(requestCode.Equals("2"))
 		{
-			status ="Interstial willPresentAd requestCode : " + unusedMessae;
+			status ="Interstial willPresentAd requestCode : " + requestCode;
 		}
 	}
 
-	public void onConnectionFailure(string unusedMessae)
+	public void onConnectionFailure(string message)
 	{
-		status ="developer onConnectionFailure"+ unusedMessae;
+		status ="developer onConnectionFailure"+ message;
 	}
 
 	public void onRewardVideoPlaybackError(string error)

@@ -406,9 +406,9 @@ namespace ConfigCSharp
 			int mission_ep = 0;
 			if(JSON["MISSIONS"] != null) {
 				foreach(object mis in missions) {
-					Dictionary<string,object> missingDict = mis as Dictionary<string, object>;
+					Dictionary<string,object> missionDict = mis as Dictionary<string, object>;
 					
-					foreach (KeyValuePair<string,object> entry1 in missingDict) {
+					foreach (KeyValuePair<string,object> entry1 in missionDict) {
 						switch(entry1.Key) {
 						case "Mission_No":
 							break;

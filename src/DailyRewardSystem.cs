@@ -154,8 +154,7 @@ public class DailyRewardSystem : MonoBehaviour {
 	{
 		// Relies on today having been set by an earlier GetDaysPassed call. Calendar days are
 		// compared, so a later visit on the same date is the same day whatever the hours between.
-		TimeSpan TS1 = today.Date.Subtract(lastTimeUserArrived.Date);
-		double diff = TS1.TotalDays;
+		double diff = today.Date.Subtract(lastTimeUserArrived.Date).TotalDays;
 		int dayDiff = int.Parse(diff.ToString("0"));
 		// A gap above 1 calendar day marks a skipped day; for example, Monday to Wednesday counts
 		// as skipped.

@@ -290,7 +290,7 @@ public class EnergySystem : MonoBehaviour
 
     private IEnumerator MoveHeartToEP(Vector2 loPosition, int increamentAmount)
     {
-        GameObject loObj = GameObject.Instantiate(heathIncreaseImage.gameObject) as GameObject;
+        GameObject loObj = GameObject.Instantiate(heathIncreaseImage.gameObject);
         loObj.transform.parent = heathIncreaseImage.parent;
         loObj.transform.localPosition = loPosition;
         loObj.SetActive(true);

@@ -101,7 +101,7 @@ public class GooglePlayServices : MonoBehaviour
 					}
 
 
-					((DeathMenuState)MenuSystem.instance.GetComponent<DeathMenuState>()).updateGooglePlayBtn();
+					MenuSystem.instance.GetComponent<DeathMenuState>().updateGooglePlayBtn();
 
 					// Only levels with a best score above zero are posted, so levels never played
 					// send nothing.

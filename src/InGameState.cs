@@ -190,8 +190,7 @@ public class InGameState : MenuState
             {
                 if (Global.levelHighestScore[Global.levelID] >= LevelSelection.minLevelScore[Global.levelID])
                 {
-                    DeathMenuState deathMenuState = GetComponent<DeathMenuState>();
-                    deathMenuState.DisplayNewLevelUnlocked();
+                    GetComponent<DeathMenuState>().DisplayNewLevelUnlocked();
                     FlurryClass.SendGenericEvent(EventName.Progression_Location_Unlocked, Param1.UDID, Param2.SessionCount.ToString(), Param3.LifeTimeSessionTime.ToString(),
                     Param4.CurrentSessionTime.ToString(), Param5.TopScore.ToString(), Param6.UnlockedTill.ToString(), Param7.LocationNumber.ToString(), Param8.RankID, Param9.EMPTY, Param10.EMPTY);
                     Global.levelsUnlocked[Global.levelID] = true;

@@ -651,8 +651,7 @@ public class MissionMenuState : MenuState {
 		// Whole hours are shown, so totals of a day or more keep their days. Example: 90000
 		// seconds shows "25:00:00".
 		System.TimeSpan t = System.TimeSpan.FromSeconds( MissionHandler.instance.TotalGameplayTimeAllCastel );
-		string answer = string.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
-		totalGameplayTimeAllCastel.text = answer;
+		totalGameplayTimeAllCastel.text = string.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
 		highestWaveReachedAllCastel.text = MissionHandler.instance.HighestWaveReachedAllCastel.ToString();
 		// Rank 0 has no detail entry, so it is named directly.
 		playerCurrentRank.text =  MissionHandler.instance.PlayerRank == 0 ? "INITIATE" : playerRankDetail[MissionHandler.instance.PlayerRank - 1].rankName.ToUpper();

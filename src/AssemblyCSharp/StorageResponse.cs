@@ -72,8 +72,7 @@ namespace AssemblyCSharp
             {
                 index = configData.Count - 1;
             }
-            int absoluteValue = Mathf.Abs(index);            
-            random_ID = buckets[absoluteValue];
+            random_ID = buckets[Mathf.Abs(index)];
             
             app_Name = (string)dictionary["App_Name"];
             collection_Name = (string)dictionary["Collection_Name"];

@@ -1657,7 +1657,7 @@ public class AIHandler : MonoBehaviour
                         // enabled only now, so only a reflected fireball can hit it. It is
                         // disabled again on that hit and at every spawn.
                         aiDirection = aiObjects[6].transform.up;
-                        if (Global.fireballDeflectCounter < AchievementManager.achievementUnlockValue[19])
+                        if (Global.fireballDeflectCounter < AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_5_fireballs])
                         {
                             Global.fireballDeflectCounter++;
                             Achievements_FIREBALLDEFLECT();
@@ -1693,7 +1693,7 @@ public class AIHandler : MonoBehaviour
                 Check_For_Next_Wave();
                 Achievements_SCORE();
                 MissionHandler.instance.CheckMission(currentAINumber);
-                if (Global.bombDeflectCounter < AchievementManager.achievementUnlockValue[22])
+                if (Global.bombDeflectCounter < AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_50_bombs])
                 {
                 	Global.bombDeflectCounter++;
                 	Achievements_BOMBDEFLECT();
@@ -1714,7 +1714,7 @@ public class AIHandler : MonoBehaviour
                 MissionHandler.instance.CheckMission(currentAINumber);
                 Check_For_Next_Wave();
                 Achievements_SCORE();
-                if (Global.bombDeflectCounter < AchievementManager.achievementUnlockValue[22])
+                if (Global.bombDeflectCounter < AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_50_bombs])
                 {
                 	Global.bombDeflectCounter++;
                 	Achievements_BOMBDEFLECT();
@@ -2318,50 +2318,50 @@ public class AIHandler : MonoBehaviour
 
     void Achievements_SCORE()
     {
-        if (Global.currentScore >= AchievementManager.achievementUnlockValue[5])
+        if (Global.currentScore >= AchievementManager.achievementUnlockValue[(int)Achivement.Reach_a_score_of_20])
         {
             AchievementManager.instance.checkAchivement(Achivement.Reach_a_score_of_20);
         }
-        if (Global.currentScore >= AchievementManager.achievementUnlockValue[6])
+        if (Global.currentScore >= AchievementManager.achievementUnlockValue[(int)Achivement.Reach_a_score_of_50])
         {
             AchievementManager.instance.checkAchivement(Achivement.Reach_a_score_of_50);
         }
-        if (Global.currentScore >= AchievementManager.achievementUnlockValue[7])
+        if (Global.currentScore >= AchievementManager.achievementUnlockValue[(int)Achivement.Reach_a_score_of_100])
         {
             AchievementManager.instance.checkAchivement(Achivement.Reach_a_score_of_100);
         }
-        if (Global.totalScoreCounter >= AchievementManager.achievementUnlockValue[17])
+        if (Global.totalScoreCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Kill_100_soldiers])
         {
             AchievementManager.instance.checkAchivement(Achivement.Kill_100_soldiers);
         }
-        if (Global.totalScoreCounter >= AchievementManager.achievementUnlockValue[18])
+        if (Global.totalScoreCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Kill_1000_soldiers])
         {
             AchievementManager.instance.checkAchivement(Achivement.Kill_1000_soldiers);
         }
     }
     void Achievements_WAVE()
     {
-        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[0])
+        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[(int)Achivement.Survive_the_first_wave])
         {
             AchievementManager.instance.checkAchivement(Achivement.Survive_the_first_wave);
         }
-        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[1])
+        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[(int)Achivement.Survive_the_second_wave])
         {
             AchievementManager.instance.checkAchivement(Achivement.Survive_the_second_wave);
         }
-        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[2])
+        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[(int)Achivement.Survive_five_waves])
         {
             AchievementManager.instance.checkAchivement(Achivement.Survive_five_waves);
         }
-        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[3])
+        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[(int)Achivement.Survive_ten_waves])
         {
             AchievementManager.instance.checkAchivement(Achivement.Survive_ten_waves);
         }
-        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[4])
+        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[(int)Achivement.Survive_fifteen_waves])
         {
             AchievementManager.instance.checkAchivement(Achivement.Survive_fifteen_waves);
         }
-        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[23])
+        if (Global.waveCounterForAchievement >= AchievementManager.achievementUnlockValue[(int)Achivement.Survive_50_waves])
         {
             AchievementManager.instance.checkAchivement(Achivement.Survive_50_waves);
         }
@@ -2376,22 +2376,22 @@ public class AIHandler : MonoBehaviour
     }
     void Achievements_DEFLECT()
     {
-        if (Global.deflectCounter >= AchievementManager.achievementUnlockValue[12])
+        if (Global.deflectCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_50_spears])
         {
             AchievementManager.instance.checkAchivement(Achivement.Deflect_50_spears);
         }
-        if (Global.deflectCounter >= AchievementManager.achievementUnlockValue[13])
+        if (Global.deflectCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_100_spears])
         {
             AchievementManager.instance.checkAchivement(Achivement.Deflect_100_spears);
         }
-        if (Global.deflectCounter >= AchievementManager.achievementUnlockValue[14])
+        if (Global.deflectCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_250_spears])
         {
             AchievementManager.instance.checkAchivement(Achivement.Deflect_250_spears);
         }
     }
     void Achievements_BOMBDEFLECT()
     {
-        if (Global.bombDeflectCounter >= AchievementManager.achievementUnlockValue[22])
+        if (Global.bombDeflectCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_50_bombs])
         {
             AchievementManager.instance.checkAchivement(Achivement.Deflect_50_bombs);
         }
@@ -2399,29 +2399,29 @@ public class AIHandler : MonoBehaviour
 
     void Achievements_FIREBALLDEFLECT()
     {
-        if (Global.fireballDeflectCounter >= AchievementManager.achievementUnlockValue[19])
+        if (Global.fireballDeflectCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Deflect_5_fireballs])
         {
             AchievementManager.instance.checkAchivement(Achivement.Deflect_5_fireballs);
         }
     }
     void Achievements_DRAGONKILLED()
     {
-        if (Global.dragonKilledCounter >= AchievementManager.achievementUnlockValue[20])
+        if (Global.dragonKilledCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Slay_a_dragon])
         {
             AchievementManager.instance.checkAchivement(Achivement.Slay_a_dragon);
         }
-        if (Global.dragonKilledCounter >= AchievementManager.achievementUnlockValue[21])
+        if (Global.dragonKilledCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Slay_5_dragons])
         {
             AchievementManager.instance.checkAchivement(Achivement.Slay_5_dragons);
         }
     }
     void Achievements_JUMPOVER()
     {
-        if (Global.jumpOverCounter >= AchievementManager.achievementUnlockValue[15])
+        if (Global.jumpOverCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Jump_over_100_spears])
         {
             AchievementManager.instance.checkAchivement(Achivement.Jump_over_100_spears);
         }
-        if (Global.jumpOverCounter >= AchievementManager.achievementUnlockValue[16])
+        if (Global.jumpOverCounter >= AchievementManager.achievementUnlockValue[(int)Achivement.Jump_over_500_spears])
         {
             AchievementManager.instance.checkAchivement(Achivement.Jump_over_500_spears);
         }

@@ -968,7 +968,7 @@ public class MissionHandler : MonoBehaviour
     {
         // A wave-survived call (-1) adds nothing. A dodge (2) adds two, and every other kind adds
         // one.
-        if (aiNumber != -1)
+        if (aiNumber != NotAvailable)
         {
             if (aiNumber == 2)
 			    TotalAll += 2;
@@ -1135,7 +1135,7 @@ public class MissionHandler : MonoBehaviour
 
     private void CheckSingleRunAllMission(int loValue, bool isPlayerRankUpgradable, int aiNumber)
     {
-        if (aiNumber != -1)
+        if (aiNumber != NotAvailable)
         {
             if (aiNumber == 2)
                 singleRunAll += 2;

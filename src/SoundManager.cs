@@ -45,16 +45,14 @@ public class SoundManager : MonoBehaviour {
 				inGameSoundSrc.PlayOneShot(audioClips[(int)SoundState.HIGH_SCORE]);
 				break;
 			case SoundState.CHEER:
-				// Picks one of three cheer clips at indices 3 to 5, e.g. ck 2 gives index 5.
-				int ck = Random.Range(0, 3);
-				int r_id = ck + 3;
-				inGameSoundSrc.PlayOneShot(audioClips[r_id]);
+				// Picks one of three cheer clips at indices 3 to 5, e.g. offset 2 gives index 5.
+				int cheerOffset = Random.Range(0, 3);
+				inGameSoundSrc.PlayOneShot(audioClips[cheerOffset + (int)SoundState.CHEER]);
 				break;
 			case SoundState.ENEMY_DEATH:
 				// Picks one of four enemy death clips at indices 6 to 9.
-				int ck_1 = Random.Range(0, 4);
-				int r_id_1 = ck_1 + 6;
-				inGameSoundSrc.PlayOneShot(audioClips[r_id_1]);
+				int deathOffset = Random.Range(0, 4);
+				inGameSoundSrc.PlayOneShot(audioClips[deathOffset + (int)SoundState.ENEMY_DEATH]);
 				break;
 			case SoundState.IN_GAME_BG:
 				if (bgSoundSrc != null) {
@@ -67,10 +65,9 @@ public class SoundManager : MonoBehaviour {
 			case SoundState.GAME_OVER:	
 				// Picks one of four game over clips at indices 11 to 14; the death loop is queued
 				// after the length of clip 11, whichever clip was picked.
-				int ck_2 = Random.Range(0, 4);
-				int r_id_2 = ck_2 + 11;
-				inGameSoundSrc.PlayOneShot(audioClips[r_id_2]);
-				Invoke ("Call_Death_Drama", audioClips [11].length);
+				int gameOverOffset = Random.Range(0, 4);
+				inGameSoundSrc.PlayOneShot(audioClips[gameOverOffset + (int)SoundState.GAME_OVER]);
+				Invoke ("Call_Death_Drama", audioClips [(int)SoundState.GAME_OVER].length);
 				break;
 			case SoundState.GAME_OVER_LOOP:	
 				inGameDeathLoop.clip = audioClips[(int)SoundState.GAME_OVER_LOOP];
